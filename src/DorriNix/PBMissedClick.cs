@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Rentavel;
+using Rentavel.UGUI;
+using Rentavel.Json;
+
+namespace DorriNix
+{
+	public class PBMissedClick : Rentavel.GBMonoBehaviour
+	{
+		/// <summary>
+		/// A tap on this collider, rather than on an eel, counts as a missed eel.
+		/// </summary>
+		void OnMouseDown()
+		{
+			GBSingletonMonoBehaviour<PBEelGameLogic>.Instance.MissedEel();
+		}
+	}
+}

@@ -1,0 +1,26 @@
+#region Namespaces
+using UnityEngine;
+#endregion
+
+
+
+
+#region enum GBVector2FacingDirection
+namespace Rentavel
+{
+	/// <summary>
+	/// GB vector2 FacingDirection. Provides enums for all four cardinal directions of user facing.
+	/// </summary>
+	public enum GBVector2FacingDirection
+	{
+		/// <summary>
+		/// Values step by 90: RIGHT 0, DOWN 90, LEFT 180, UP 270, so the list order differs from
+		/// the value order.
+		/// </summary>
+		UP = 270,
+		DOWN = 90,
+		LEFT = 180,
+		RIGHT = 0
+	}
+}
+#endregion
