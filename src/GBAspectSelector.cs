@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rentavel;
 
 using System.Diagnostics;
 

@@ -90,7 +90,7 @@ namespace DorriNix
                 PBSaveData.Instance.Save();
 
                 // The score is reported online even when it is not a new high score.
-                GBGameServices.Instance.ReportScore(PBLeaderboards.GetLeaderboardID(GameType.Cliff), PBMetaGameLogic.Instance.Score);
+                GBGameServices.Instance.ReportScore(PBLeaderboards.GetLeaderboardID(PBLeaderboards.GameType.Cliff), PBMetaGameLogic.Instance.Score);
 
                 return newHighscore;
             }

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using Rentavel;
 using PigeonCoopToolkit.Effects.Trails;
-using PigeonCoopToolkit.Utilities;
 namespace DorriNix
 {
 	public class PBCliffRock : PBEnemy

@@ -155,7 +155,6 @@ namespace DorriNix
                         GBAnalytics.Instance.TrackDesignEventWithArea(PBSaveData.Instance.Globals.GetGameAnalyticsName(),
                                                                       PBSaveData.Instance.Globals.GetGameAnalyticsName(),
                                                                       "RoundReached",
-                                                                       area: null,
                                                                        value: roundCount);
 						//	Player now has no more Hearts, player is dead
 						

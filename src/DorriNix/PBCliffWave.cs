@@ -17,5 +17,10 @@ namespace DorriNix
         private bool _showDisplayName = true;
 
 		public string DisplayName { get; set; }
+
+		/// <summary>
+		/// Every cliff wave is made with the cliff game's controller.
+		/// </summary>
+		public new PBCliffGameController Controller { get { return (PBCliffGameController)base.Controller; } }
 	}
 }

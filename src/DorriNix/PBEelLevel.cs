@@ -237,13 +237,13 @@ public abstract class PBEelLevel
     }
 
     protected PBEelAttackSettings Attack(PBEelEnemyPool pool, GBSpawnPointPool[] points, GBRange launchDelay, GBRange swimSpeed,
-        bool randomizeSpawnPoints = true, bool resetSpawnPoints = true)
+        bool launchDirection = true, bool swimDirection = true)
     {
         var result = new PBEelAttackSettings();
         result.Enemies = pool;
         result.SpawnPoints.AddRange(points);
-        result.RandomizeSpawnPoints = randomizeSpawnPoints;
-        result.ResetSpawnPointsOnStart = resetSpawnPoints;
+        result.RandomizeSpawnPoints = launchDirection;
+        result.ResetSpawnPointsOnStart = swimDirection;
 
         result.LaunchDelay = launchDelay;
         result.PreAttackSwimSpeed = swimSpeed;
@@ -255,9 +255,9 @@ public abstract class PBEelLevel
         return result;
     }
     protected PBEelAttackSettings Attack(PBEelEnemyPool pool, GBSpawnPointPool points, GBRange launchDelay, GBRange swimSpeed,
-        bool randomizeSpawnPoints = true, bool resetSpawnPoints = true)
+        bool launchDirection = true, bool swimDirection = true)
     {
-        return Attack(pool, new GBSpawnPointPool[] { points }, launchDelay, swimSpeed, randomizeSpawnPoints, resetSpawnPoints);
+        return Attack(pool, new GBSpawnPointPool[] { points }, launchDelay, swimSpeed, launchDirection, swimDirection);
     }
 
     protected PBEelWave Append(PBEelAttackSettings attack, float delay = 0)

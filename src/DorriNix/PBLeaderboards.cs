@@ -35,6 +35,17 @@ namespace DorriNix
 		public const int CLIFFS_INDEX = 1;
 		public const int STEEL_INDEX = 2;
 		public const int STRENGTH_INDEX = 3;
+
+		public static class GameType
+		{
+			public const int Cliff = CLIFFS_INDEX;
+			public const int Steel = STEEL_INDEX;
+		}
+
+		public static class Leaderboard
+		{
+			public const int Strength_Round_1 = STRENGTH_INDEX;
+		}
 		
 		public static bool HasLeaderboard(int gameIndex)
 		{

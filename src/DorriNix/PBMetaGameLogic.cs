@@ -58,7 +58,7 @@ public class PBMetaGameLogic : GBSingletonMonoBehaviour<PBMetaGameLogic>, IGBAut
         private set; // Function to Add
     }
 
-    public void AddToCoinPoints(int delta)
+    public void AddToCoinPoints(int delta = 1)
     {
         // Coins scale by CoinMultiplier at the moment they are collected, the same way base score
         // does.

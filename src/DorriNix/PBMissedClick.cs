@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using Rentavel;
-using Rentavel.UGUI;
-using Rentavel.Json;
 
 namespace DorriNix
 {

@@ -153,6 +153,16 @@ public static class GB
 	}
 		
 	[System.Diagnostics.Conditional( "UNITY_EDITOR" ), 
+	 System.Diagnostics.Conditional( "GB_LOG_ERRORS" )]
+	public static void LogError( object message, LogType level=LogType.ALL ) 
+	{
+		if( p_EnabledForLevel(level) )
+		{
+			Debug.LogError( p_AddPrefix( message ) ); 
+		}
+	}
+		
+	[System.Diagnostics.Conditional( "UNITY_EDITOR" ), 
 	 System.Diagnostics.Conditional( "GB_LOG_EXCEPTIONS" )]
 	public static void LogException( Exception e, LogType level=LogType.ALL ) 
 	{

@@ -14,7 +14,7 @@ namespace Rentavel
 		public GameObject Parent;
 		private float endTime = 0;
 
-		public GBAudioClip(AudioClip clip, GameObject parent, bool allowOverlap)
+		public GBAudioClip(AudioClip clip, GameObject parent, bool allowOverlap = false)
 		{
 			Clip = clip;
 			Parent = parent;

@@ -14,7 +14,8 @@ public class GBButton : GBMonoBehaviour {
 	
 	public enum ButtonState {
 		Up,
-		Down
+		Down,
+		Enabled = Up
 	}
 	
 	//---------------------------------------

@@ -354,10 +354,11 @@ namespace Rentavel
 		/// <c>true</c> if gameObject exists within a specified camera's view frustum;<c>false</c> otherwise.
 		/// </returns>
 		/// <param name="value">Value.</param>
-		/// <param name="camera">camera to test against</param>
+		/// <param name="camera">camera to test against; the main camera if null</param>
 		/// <param name="includeChildren">If true the children are also tested and result will be TRUE if gameObject or any of it's chidlren are visible.</param>
-		public static bool IsVisibleInCamera( this GameObject value, Camera camera, bool includeChildren = false )
+		public static bool IsVisibleInCamera( this GameObject value, Camera camera = null, bool includeChildren = false )
 		{
+			if (null == camera) camera = Camera.main;
 			bool result = false;
 			// No null check is made on value or camera, so a null value throws here.
 			if (null != value.renderer) {
@@ -386,7 +387,7 @@ namespace Rentavel
 		/// <param name="active">If set to <c>true</c> active.</param>
 		/// <param name="scope">Scope.</param>
 		/// <param name="allowDisableAncestors">If set to <c>true</c> allows ancestors to be disabled.</param>
-		public static void ForceSetActive(this GameObject value, bool active, GBActiveScopeFlags scope = GBActiveScopeFlags.Self, bool allowDisableAncestors = false)
+		public static void ForceSetActive(this GameObject value, bool active = true, GBActiveScopeFlags scope = GBActiveScopeFlags.Self, bool allowDisableAncestors = false)
 		{
 			p_SetActive(value, active, scope, true, allowDisableAncestors);
 		}
@@ -400,7 +401,7 @@ namespace Rentavel
 		/// <param name="active">New Active state.</param>
 		/// <param name="scope">Scope.</param>
 		/// <param name="allowDisableAncestors">If set to <c>true</c> allows disabled ancestors.</param>
-		public static void SetActive(this GameObject value, bool active, GBActiveScopeFlags scope, bool allowDisableAncestors = false)
+		public static void SetActive(this GameObject value, bool active, GBActiveScopeFlags scope = GBActiveScopeFlags.Self, bool allowDisableAncestors = false)
 		{
 			p_SetActive(value, active, scope, false, allowDisableAncestors);
 		}

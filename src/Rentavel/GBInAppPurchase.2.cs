@@ -26,6 +26,18 @@ namespace Rentavel
 		public const int RESTORE_ERROR = 9;
 		public const int PURCHASE_ERROR_ALREADY_ENTITLED = 10;
 
+		/// <summary>
+		/// Codes the store wrappers report besides the ones above.
+		/// </summary>
+		public static class ERROR_CODE
+		{
+			public const int ALREADY_PURCHASED_BUT_NOT_OWNED = PURCHASE_ERROR_ALREADY_ENTITLED;
+			/// <summary>
+			/// The purchase waits for approval; the Google store never reports it.
+			/// </summary>
+			public const int DEFERRED_PURCHASE = 11;
+		}
+
 		// --- Public Interface
 
 		public GBInAppPurchaseError (string message, int code = UNKNOWN_ERROR, string domain = "Rentavel", int nativeCode = UNKNOWN_ERROR)

@@ -11,7 +11,8 @@ namespace Rentavel
 	/// Birth is 0 and Death is 1, numbered by position.
 	/// </summary>
 	public enum GBParticleSoundPlayerType {
-		Birth, Death
+		Birth, Death,
+		OnSpawn = Birth
 	}
 }
 #endregion

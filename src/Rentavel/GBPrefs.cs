@@ -17,7 +17,7 @@ namespace Rentavel
 		/// </summary>
 		List< GBValidatedPref > Singles = new List< GBValidatedPref >();
 
-		public GBPrefs( string keyPrefix, GBValidatedPref parent ) : base ( keyPrefix, parent ) {}
+		public GBPrefs( string keyPrefix, GBValidatedPref parent = null ) : base ( keyPrefix, parent ) {}
 
 		public void Save()
 		{

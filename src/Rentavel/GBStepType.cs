@@ -17,7 +17,8 @@ namespace Rentavel {
 		/// </summary>
 		CLAMP,
 		WRAP,
-		PING_PONG
+		PING_PONG,
+		BOUNCE = PING_PONG
 	}
 }
 #endregion

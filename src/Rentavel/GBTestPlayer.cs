@@ -8,7 +8,7 @@ namespace Rentavel
         private string ImageUrl;
 
         public GBTestPlayer(string displayName, string imageUrl = null, bool isFriend = false)
-            : base(displayName, isLocalPlayer: false, isFriend: isFriend)
+            : base(displayName, isLocal: false, isFriend: isFriend)
         {
             this.ImageUrl = imageUrl;
         }

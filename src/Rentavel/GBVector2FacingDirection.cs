@@ -20,7 +20,9 @@ namespace Rentavel
 		UP = 270,
 		DOWN = 90,
 		LEFT = 180,
-		RIGHT = 0
+		RIGHT = 0,
+		Left = LEFT,
+		Right = RIGHT
 	}
 }
 #endregion

@@ -1,15 +1,6 @@
-using UnityEngine.SocialPlatforms;
 
 namespace Rentavel
 {
-	/// <summary>
-	/// Shared signature for the Finished events; check success before using any result, and error
-	/// carries the failure text.
-	/// </summary>
-	public delegate void GBGameServicesCallback( bool success, string error );
-
-	public delegate void GBGameServicesLeaderboardCallback( bool success, string error, IGBLeaderboardResults results );
-
 	/// <summary>
 	/// Requests return void and report back only through the matching Finished event, so subscribe
 	/// before calling.

@@ -1,14 +1,7 @@
-using UnityEngine.SocialPlatforms;
 using UnityEngine;
 
 namespace Rentavel
 {
-	/// <summary>
-	/// The photo callback carries no image; read Photo after it reports success.
-	/// </summary>
-	public delegate void GBGameServicesLoadFriendsCallback( bool success, string error, IGBPlayer[] players );
-	public delegate void GBGameServicesLoadPlayerPhotoCallback( bool success, string error );
-
 	public interface IGBPlayer
 	{
 		event GBGameServicesLoadFriendsCallback LoadFriendsFinished;

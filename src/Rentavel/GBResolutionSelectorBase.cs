@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+namespace Rentavel
+{
+	/// <summary>
+	/// Puts a sprite chosen for the device's resolution on this object's SpriteRenderer.
+	/// Subclasses choose and load the sprite.
+	/// </summary>
+	[Serializable]
+	public abstract class GBResolutionSelectorBase : GBMonoBehaviour
+	{
+		/// <summary>
+		/// The sprite set on this object in the editor.
+		/// </summary>
+		public GBSpriteData EditorSpriteData = new GBSpriteData();
+		/// <summary>
+		/// This selector's index among a GBSpriteAnimator's children.
+		/// </summary>
+		public int AnimatorChildIndex;
+
+		protected bool didSetInitialSprite;
+		protected GBTextureCache textureCache;
+
+		protected virtual void Start()
+		{
+			// The scene's shared cache, if it has one; without it every sprite is loaded afresh.
+			textureCache = FindObjectOfType<GBTextureCache>();
+		}
+
+		public abstract void SetSpriteForDeviceResolution( GBSpriteData data );
+
+		public void SetRenderSprite( Sprite sprite )
+		{
+			SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+			if( spriteRenderer != null )
+			{
+				spriteRenderer.sprite = sprite;
+			}
+			didSetInitialSprite = true;
+		}
+
+		/// <summary>
+		/// Takes the other selector's sprite data and shows it here.
+		/// </summary>
+		public void Clone( GBResolutionSelector other )
+		{
+			EditorSpriteData = other.EditorSpriteData;
+			SetSpriteForDeviceResolution( EditorSpriteData );
+		}
+	}
+}
