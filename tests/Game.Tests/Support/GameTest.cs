@@ -14,13 +14,13 @@ namespace Game.Tests
 	/// </summary>
 	public abstract class GameTest : IDisposable
 	{
-		protected const float Step = 1f / 30f;
+		public const float Step = 1f / 30f;
 		protected readonly string DataFolder;
 
 		protected GameTest()
 		{
 			DataFolder = Path.Combine(Path.GetTempPath(), "dorrinix-tests", Guid.NewGuid().ToString("N"));
-			Host.Echo = false;
+			Host.Echo = System.Environment.GetEnvironmentVariable("ECHO") == "1";
 			Host.Reset(DataFolder);
 			ClearStatics();
 			Host.Seed(7);
