@@ -26,6 +26,13 @@ namespace Game.Tests
 			Host.Seed(7);
 		}
 
+		/// <summary>A new run of the app on the same saved data.</summary>
+		protected void Restart()
+		{
+			Host.Reset(DataFolder);
+			ClearStatics();
+		}
+
 		public void Dispose()
 		{
 			Host.Reset(DataFolder);

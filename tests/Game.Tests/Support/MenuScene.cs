@@ -67,6 +67,9 @@ namespace Game.Tests
 			p.RateDialog.background = Obj("panel", p.RateDialog.gameObject);
 			p.RateDialog.OkButton = Button("RateOk", p.RateDialog.background, -60f, 0f);
 			p.RateDialog.NeverButton = Button("RateNever", p.RateDialog.background, 60f, 0f);
+			// The dialog stops game time, so its buttons animate in real time.
+			((PBButton)p.RateDialog.OkButton).UseRealTime = true;
+			((PBButton)p.RateDialog.NeverButton).UseRealTime = true;
 			p.RateDialog.gameObject.SetActive(false);
 		}
 
