@@ -7,33 +7,8 @@ using static Game.Tests.Kit;
 namespace Game.Tests
 {
 	/// <summary>The shell every mini-game runs in, played here through the Steel game.</summary>
-	public class GameShellTests : GameTest
+	public class GameShellTests : SteelGameTest
 	{
-		private PBSteelGameController Game;
-		private PBGameGUIController Gui;
-
-		private void LoadSteel()
-		{
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.STEEL_INDEX;
-			Host.RegisterScene("Game3", () => Game = SteelScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game3");
-			Host.Frame(Step);
-		}
-
-		private void RunUntilState(string state, float seconds)
-		{
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == state, seconds, state);
-		}
-
-		private static void TapScreen()
-		{
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
-			Host.Frame(Step);
-		}
-
 		[Fact]
 		public void SlideshowInstructionsHudPlayGameOverAndReplay()
 		{
@@ -61,6 +36,71 @@ namespace Game.Tests
 			Tap(Gui.GameOver.replayButton.gameObject);
 			RunUntil(() => !Gui.GameOver.root.activeInHierarchy && PBMetaGameLogic.Instance.AutoPauseEnabled, 8f, "the next game");
 			Assert.Equal(2, PBSaveData.Instance.SteelGame.PlayCount.Value);
+			NoErrors();
+		}
+	
+		[Fact]
+		public void PauseByButtonEscapeOrBackgroundStopsTimeAndMenuLeavesForTheMainMenu()
+		{
+			StartPlaying();
+			Tap(Gui.Hud.pauseButton.gameObject);
+			RunUntil(() => Game.Machine.Paused(), 2f, "the pause");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(Gui.PauseDialog.gameObject.activeInHierarchy);
+			Resume();
+
+			Host.SetKey(KeyCode.Escape, true);
+			Host.Frame(Step);
+			Host.SetKey(KeyCode.Escape, false);
+			Assert.True(Game.Machine.Paused());
+			Run(0.5f);
+			Resume();
+
+			Host.ApplicationPause(true);
+			Assert.True(Game.Machine.Paused());
+			Run(0.5f);
+
+			Tap(Gui.PauseDialog.menuButton.gameObject);
+			RunUntil(() => Application.loadedLevelName == "MainMenu", 3f, "the main menu");
+			Assert.True(Host.ActivityIndicatorShowing);
+			Assert.Equal(1, PBSaveData.Instance.SteelGame.PlayCount.Value);
+			NoErrors();
+		}
+
+		[Fact]
+		public void AMiraclePillRevivesAndWithNoPillsTheOfferGoesToTheStore()
+		{
+			StartPlaying();
+			RunUntil(() => Gui.MiracleDialog.gameObject.activeInHierarchy, 15f, "the miracle pill offer");
+			Run(0.5f);
+			Tap(Gui.MiracleDialog.usePillButton.gameObject);
+			RunUntil(() => PBMetaGameLogic.Instance.AutoPauseEnabled, 3f, "play to go on");
+			Assert.Equal(1, PBMetaGameLogic.Instance.Hearts);
+			Assert.False(PBMetaGameLogic.Instance.GameOver);
+			Assert.Equal(PBSaveData.FREE_PILL_COUNT - 1, PBSaveData.Instance.Globals.GetMiraclePillCount());
+			Assert.True(PBAchievements.Instance.Meta_Achievements.Achievement03.IsUnlocked());
+
+			// Out of pills: the offer buys more, and the unpaid store refuses.
+			for (int i = 1; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			RunUntil(() => Gui.MiracleDialog.gameObject.activeInHierarchy, 15f, "the second offer");
+			Run(0.5f);
+			Tap(Gui.MiracleDialog.usePillButton.gameObject);
+			RunUntil(() => AndroidMessage.Open.Count > 0, 3f, "the purchase alert");
+			Assert.Equal("Purchase Failed", AndroidMessage.Open[0].title);
+			AndroidMessage.Open[0].Press();
+			RunUntil(() => Game.Machine.ActiveStateName() == PBGameState_GameOver.NAME, 10f, "game over");
+			Assert.Equal(0, PBSaveData.Instance.Globals.GetMiraclePillCount());
+			NoErrors();
+		}
+
+		[Fact]
+		public void WithNoPillsAndTheOfferTurnedOffTheGameEndsAtOnce()
+		{
+			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
+			StartPlaying();
+			RunUntil(() => Game.Machine.ActiveStateName() == PBGameState_GameOver.NAME, 15f, "game over");
+			Assert.False(Gui.MiracleDialog.gameObject.activeInHierarchy);
 			NoErrors();
 		}
 	}

@@ -41,15 +41,18 @@ namespace Game.Tests
 			for (int i = 0; i < hud.hearts.Length; i++) hud.hearts[i] = Obj("Heart" + i, hud.heartRoot, 20f * i);
 			hud.pauseButton = Button("Pause", hud.root, -130f, 220f);
 
+			// Dialogs sit in front of the game (nearer the camera), so taps reach them first.
 			gui.PauseDialog = Obj<PBPauseDialog>("PauseDialog", gui.Root);
+			gui.PauseDialog.transform.localPosition = new Vector3(0f, 0f, -2f);
 			gui.PauseDialog.black = Obj("black", gui.PauseDialog.gameObject);
 			gui.PauseDialog.background = Obj("panel", gui.PauseDialog.gameObject);
 			gui.PauseDialog.resumeButton = RealTimeButton("Resume", gui.PauseDialog.background, -60f, 0f);
 			gui.PauseDialog.menuButton = RealTimeButton("Menu", gui.PauseDialog.background, 60f, 0f);
 
 			PBMiracleDialog miracle = gui.MiracleDialog = Obj<PBMiracleDialog>("MiracleDialog", gui.Root);
+			miracle.transform.localPosition = new Vector3(0f, 0f, -2f);
 			miracle.black = Obj("black", miracle.gameObject);
-			miracle.black.transform.localPosition = new Vector3(0f, 0f, -1f);
+			miracle.black.transform.localPosition = new Vector3(0f, 0f, 1f);
 			miracle.black.AddComponent<BoxCollider2D>().size = new Vector2(320f, 480f);
 			miracle.black.AddComponent<GBMessageSender>().receiver = miracle;
 			miracle.background = Obj("panel", miracle.gameObject);
@@ -76,6 +79,7 @@ namespace Game.Tests
 		private static void BuildGameOver(PBGameGUIController gui)
 		{
 			PBGameOverDialog over = gui.GameOver = Obj<PBGameOverDialog>("GameOver", gui.Root);
+			over.transform.localPosition = new Vector3(0f, 0f, -2f);
 			over.root = Obj("GameOverPanel", over.gameObject);
 			over.replayButton = Button("Replay", over.root, -60f, -180f);
 			over.menuButton = Button("Menu", over.root, 60f, -180f);

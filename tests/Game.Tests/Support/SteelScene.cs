@@ -32,11 +32,12 @@ namespace Game.Tests
 			c.HitSparkPool = Pool<PBSteelHitSparkPool, PBSteelSpark>("Sparks", c.SceneRoot, "spark");
 			c.MissedSwordPool = MissedPool("MissedSwords", c);
 			c.MissedInigosSwordPool = MissedPool("MissedInigoSwords", c);
-			c.SwordPool = Pool<PBSteelEnemyPool, PBSteelSword>("Swords", c.SceneRoot, "sword");
+			// The enemy pools sit outside the scene root, which the game switches on with all its children.
+			c.SwordPool = Pool<PBSteelEnemyPool, PBSteelSword>("Swords", c.gameObject, "sword");
 			Enemy((PBSteelSword)Item(c.SwordPool), c, c.MissedSwordPool);
-			c.InigosSwordPool = Pool<PBSteelEnemyPool, PBSteelInigosSword>("InigoSwords", c.SceneRoot, "inigo");
+			c.InigosSwordPool = Pool<PBSteelEnemyPool, PBSteelInigosSword>("InigoSwords", c.gameObject, "inigo");
 			Enemy((PBSteelSword)Item(c.InigosSwordPool), c, c.MissedInigosSwordPool);
-			c.MaskPool = Pool<PBSteelEnemyPool, PBSteelMask>("Masks", c.SceneRoot, "mask");
+			c.MaskPool = Pool<PBSteelEnemyPool, PBSteelMask>("Masks", c.gameObject, "mask");
 			Enemy(Item(c.MaskPool), c, null);
 			c.ChestPool = Pool<PBSteelEnemyPool, PBSteelChest>("Chests", c.SceneRoot, "chest");
 			Chest((PBSteelChest)Item(c.ChestPool), c);
