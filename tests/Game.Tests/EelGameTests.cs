@@ -1,0 +1,128 @@
+using System.Linq;
+using DorriNix;
+using Rentavel;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Kit;
+
+namespace Game.Tests
+{
+	public class EelGameTests : GameTest
+	{
+		private PBEelGameController Game;
+		private PBGameGUIController Gui;
+
+		private void StartPlaying()
+		{
+			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
+			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.EELS_INDEX;
+			Host.RegisterScene("Game1", () => Game = EelScene.Build());
+			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
+			Application.LoadLevel("Game1");
+			Host.Frame(Step);
+			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Slideshow.NAME, 2f, "the slideshow");
+			Run(0.5f);
+			Host.SetMouse(320f, 480f, true);
+			Host.Frame(Step);
+			Host.SetMouse(320f, 480f, false);
+			RunUntil(() => Game.MissedClick.activeInHierarchy, 5f, "play");
+		}
+
+		/// <summary>An eel whose head is above water, biting.</summary>
+		private static PBEelEnemy Surfaced()
+		{
+			return Object.FindObjectsOfType<PBEelEnemy>().FirstOrDefault(e => e.IsAttacking() && e.HeadAnimator.IsPlaying(EelScene.Bite));
+		}
+
+		[Fact]
+		public void TappingSurfacedEelsScoresAndTheRoundsGoOn()
+		{
+			StartPlaying();
+			Assert.Equal("Wave 1", Game.WaveTitleAnim.text);
+			Assert.Equal("Missed Taps Summon Baby Eels", Game.WaveTipAnim.text);
+
+			for (float t = 0f; PBEelGameLogic.Instance.GetRoundNumber() < 2; t += Step)
+			{
+				Assert.True(t < 60f, "Timed out playing the first wave");
+				Assert.True(Game.Buttercup.Alive, "An eel bit Buttercup");
+				PBEelEnemy eel = Surfaced();
+				if (eel != null) Tap(eel.HeadAnimator.gameObject); else Host.Frame(Step);
+			}
+
+			Assert.True(PBMetaGameLogic.Instance.Score > 3);
+			Assert.Equal(PBMetaGameLogic.Instance.Score, PBAchievements.Instance.Game1_Achievements.Achievement01.Progress());
+			Assert.Equal(1, PBSaveData.Instance.EelsGame.PlayCount.Value);
+			Assert.Equal("Wave 2", Game.WaveTitleAnim.text);
+			NoErrors();
+		}
+
+		[Fact]
+		public void EelsBiteUntilTheGameIsOver()
+		{
+			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
+			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			StartPlaying();
+
+			RunUntil(() => !Game.Buttercup.Alive, 30f, "a bite");
+			Assert.Equal(0, PBMetaGameLogic.Instance.Hearts);
+			RunUntil(() => Game.Machine.ActiveStateName() == PBGameState_GameOver.NAME, 10f, "game over");
+			Assert.Contains(GA.Events, e => e.EndsWith("Game1:RoundReached|1"));
+			NoErrors();
+		}
+	
+		[Fact]
+		public void QuickMissedTapsSummonABabyEelCoinsScoreAndEvery200PointsGiveAHeart()
+		{
+			StartPlaying();
+			for (int i = 0; i < 3; i++)
+			{
+				Host.SetMouse(40f, 60f, true);
+				Host.Frame(Step);
+				Host.SetMouse(40f, 60f, false);
+				Host.Frame(Step);
+			}
+			RunUntil(() => Object.FindObjectsOfType<PBEelEnemy>().Any(e => e.Type == PBEelType.Child), 3f, "a baby eel");
+
+			RunUntil(() => Object.FindObjectsOfType<PBEelEnemy>().Any(e => e.Type == PBEelType.Grunt), 5f, "an eel");
+			PBEelCoin coin = Object.FindObjectsOfType<PBEelEnemy>().First(e => e.Type == PBEelType.Grunt).Coins[0];
+			coin.Reset(true, 10f);
+			Tap(coin.gameObject);
+			Assert.Equal(1, PBMetaGameLogic.Instance.CoinPoints);
+			Tap(coin.gameObject);
+			Assert.Equal(1, PBMetaGameLogic.Instance.CoinPoints);
+
+			PBMetaGameLogic.Instance.AddToBaseScore(199);
+			Assert.Equal(2, PBMetaGameLogic.Instance.Hearts);
+			PBMetaGameLogic.Instance.AddToBaseScore(100);
+			Assert.Equal(2, PBMetaGameLogic.Instance.Hearts);
+			NoErrors();
+		}
+
+		[Fact]
+		public void EveryFifthRoundIsABossRoundAndOnlyQuickMissesCount()
+		{
+			Host.Build(() => Game = EelScene.Build());
+			PBEelGameLogic logic = PBEelGameLogic.Instance;
+			logic.InitializeEelLogic();
+			PBMetaGameLogic.Instance.ResetMetaLogic(1);
+			for (int round = 1; round <= 10; round++)
+			{
+				logic.StartNextRound(Game);
+				Assert.Equal(round % 5 == 0, logic.IsBossRound());
+			}
+			Assert.Equal(2, logic.GetBossRoundNumber());
+			Assert.Equal(10, logic.GetRoundNumber());
+
+			// Misses far apart start the count again; three close together launch a baby eel.
+			for (int i = 0; i < 3; i++)
+			{
+				logic.MissedEel();
+				Run(3.5f);
+			}
+			Assert.False(logic.LaunchBabyEel());
+			for (int i = 0; i < 3; i++) logic.MissedEel();
+			Assert.True(logic.LaunchBabyEel());
+			Assert.False(logic.LaunchBabyEel());
+		}
+	}
+}
