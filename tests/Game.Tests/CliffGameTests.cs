@@ -1,0 +1,102 @@
+using System.Linq;
+using DorriNix;
+using Rentavel;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Kit;
+
+namespace Game.Tests
+{
+	public class CliffGameTests : GameTest
+	{
+		private PBCliffGameController Game;
+		private PBGameGUIController Gui;
+
+		private void StartPlaying()
+		{
+			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
+			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.CLIFFS_INDEX;
+			Host.RegisterScene("Game2", () => Game = CliffScene.Build());
+			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
+			Application.LoadLevel("Game2");
+			Host.Frame(Step);
+			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Slideshow.NAME, 2f, "the slideshow");
+			Run(0.5f);
+			Host.SetMouse(320f, 480f, true);
+			Host.Frame(Step);
+			Host.SetMouse(320f, 480f, false);
+			RunUntil(() => Game.Input.Engaged, 8f, "play");
+		}
+
+		[Fact]
+		public void HoldingClimbsTiltingStrafesTheScoreCountsSecondsAndWavesAdvance()
+		{
+			StartPlaying();
+			float startY = Game.Westly.transform.position.y;
+			Host.SetMouse(320f, 300f, true);
+			Run(1f);
+			Assert.True(Game.Westly.transform.position.y > startY + 50f);
+			Host.SetMouse(320f, 300f, false);
+			Run(1f);
+			Assert.True(Game.Westly.transform.position.y < startY + 10f);
+
+			Host.SetAcceleration(new Vector3(0.25f, 0f, 0f));
+			Run(1f);
+			Assert.Equal(Game.Input.RightLimit.transform.position.x, Game.Westly.transform.position.x, 2);
+			Host.SetAcceleration(Vector3.zero);
+			Assert.True(PBMetaGameLogic.Instance.Score >= 2);
+
+			RunUntil(() => PBCliffGameLogic.Instance.WaveCount == 2, 12f, "the second wave");
+			Assert.Equal("Seagulls", Game.WaveText.text);
+			Assert.True(PBMetaGameLogic.Instance.Score >= 9);
+			NoErrors();
+		}
+
+		[Fact]
+		public void AHitTakesTheHeartAndEndsTheGame()
+		{
+			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
+			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			StartPlaying();
+			RunUntil(() => PBMetaGameLogic.Instance.Hearts == 0, 60f, "a hit");
+			Assert.True(Game.Westly.AnimatingHit);
+			RunUntil(() => Game.Machine.ActiveStateName() == PBGameState_GameOver.NAME, 10f, "game over");
+			Assert.Equal(PBMetaGameLogic.Instance.Score, PBSaveData.Instance.CliffsGame.HighScore.Value);
+			Assert.Contains(GA.Events, e => e.Contains("Game2:RoundReached"));
+			NoErrors();
+		}
+
+		[Fact]
+		public void RockFillsGrowHeartsComeAtRisingScoresAndChasesEverySevenToTenWaves()
+		{
+			Host.Build(() => Game = CliffScene.Build());
+			PBCliffGameLogic logic = PBCliffGameLogic.Instance;
+			logic.StartGame();
+			PBMetaGameLogic.Instance.ResetMetaLogic(1);
+
+			PBCliffRockGenerator rocks = new PBCliffRockGenerator(Game);
+			Assert.Contains(rocks.NextWave().DisplayName, new[] { "Falling Rocks", "Comets" });
+			string[] second = { rocks.NextWave().DisplayName, rocks.NextWave().DisplayName };
+			Assert.All(second, n => Assert.Contains(n, new[] { "Falling Rocks", "Comets", "Bouncers" }));
+			string[] hard = Enumerable.Range(0, 12).Select(i => rocks.NextWave().DisplayName).ToArray();
+			Assert.Equal(3, hard.Count(n => n == "Avalanche"));
+			Assert.Equal(3, hard.Count(n => n == "Landslide"));
+
+			int first = logic.NextFreeHeartScore();
+			Assert.InRange(first, 25, 49);
+			PBMetaGameLogic.Instance.SetBaseScore(first - 1);
+			Assert.False(logic.CheckSpawnHeart());
+			PBMetaGameLogic.Instance.SetBaseScore(first);
+			Assert.True(logic.CheckSpawnHeart());
+			Assert.Equal(first + 125, logic.NextFreeHeartScore());
+
+			int chaseAt = 0;
+			for (int wave = 1; chaseAt == 0; wave++)
+			{
+				logic.SpawningWave();
+				if (logic.IsTimeForChase()) chaseAt = wave;
+			}
+			Assert.InRange(chaseAt, 7, 9);
+		}
+	}
+}
