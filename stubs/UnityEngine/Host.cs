@@ -53,6 +53,7 @@ namespace UnityEngine
 			Logged.Clear();
 			OpenedURLs.Clear();
 			QuitRequested = false;
+			Debug.isDebugBuild = false;
 			Handheld.showing = false;
 			Handheld.style = AndroidActivityIndicatorStyle.DontShow;
 			AudioListener.volume = 1f;

@@ -33,6 +33,16 @@ namespace Game.Tests
 			ClearStatics();
 		}
 
+		/// <summary>The start-up scene, as the device opens the app: PBInit, which then loads MainMenu.</summary>
+		protected static void Launch()
+		{
+			Host.Build(() =>
+			{
+				DorriNix.PBInit init = new GameObject("PBInit").AddComponent<DorriNix.PBInit>();
+				init.GA_GooglePlay = ScriptableObject.CreateInstance<Rentavel.GBGameAnalyticsSettings>();
+			});
+		}
+
 		public void Dispose()
 		{
 			Host.Reset(DataFolder);
