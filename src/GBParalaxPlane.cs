@@ -30,7 +30,7 @@ public class GBParalaxPlane : MonoBehaviour
 			Vector3 t = top.transform.position;
 			// Puts the old top sprite one bottom-sprite height below the bottom, e.g. bottom y=0,
 			// h=10 lands it at y=-10 (relative offsets).
-			top.transform.Translate( 0, b.y-t.y+h, 0, Space.World );
+			top.transform.Translate( 0, b.y-t.y-h, 0, Space.World );
 			
 			sprites.RemoveAt(sprites.Count-1);
 			sprites.Insert(0,top);
@@ -41,7 +41,7 @@ public class GBParalaxPlane : MonoBehaviour
 			Vector3 t = top.transform.position;
 			Vector3 b = bottom.transform.position;
 			// Puts the old bottom sprite one top-sprite height above the top sprite.
-			bottom.transform.Translate( 0, t.y-b.y-h, 0, Space.World );
+			bottom.transform.Translate( 0, t.y-b.y+h, 0, Space.World );
 			
 			sprites.RemoveAt(0);
 			sprites.Add(bottom);

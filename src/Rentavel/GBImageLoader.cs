@@ -67,7 +67,7 @@ namespace Rentavel
 		/// </param>
 		public bool CancelImageLoad(string url)
 		{
-			WWW www = Requests.Get(url);
+			WWW www = Requests.Get(url, null);
 			if(www != null)
 			{
 				// Turns out that unless part of the file is copied from the cache, you can't cancel an in-progress
@@ -107,7 +107,7 @@ namespace Rentavel
 		/// </param>
 		public void DisposeCachedImage(string url)
 		{
-			Texture2D image = ImageCache.Get(url);
+			Texture2D image = ImageCache.Get(url, null);
 			if(image != null)
 			{
 				// Remove it from the collection
@@ -187,7 +187,7 @@ namespace Rentavel
 		
 		private void p_addCallback(string url, GBImageLoaderCallback cb)
 		{
-			List<GBImageLoaderCallback> callbacks = Callbacks.Get(url);
+			List<GBImageLoaderCallback> callbacks = Callbacks.Get(url, null);
 			if(callbacks == null)
 			{
 				callbacks = new List<GBImageLoaderCallback>();
@@ -199,7 +199,7 @@ namespace Rentavel
 		
 		private void p_doCallbacks(string url, Texture2D image, Exception error)
 		{
-			List<GBImageLoaderCallback> callbacks = Callbacks.Get(url);
+			List<GBImageLoaderCallback> callbacks = Callbacks.Get(url, null);
 			if(callbacks != null)
 			{
 				for(int i = 0; i < callbacks.Count; i++)
