@@ -24,6 +24,7 @@ namespace Game.Tests
 			Host.Reset(DataFolder);
 			ClearStatics();
 			Host.Seed(7);
+			Host.SetScreen(640, 960);
 		}
 
 		/// <summary>A new run of the app on the same saved data.</summary>
