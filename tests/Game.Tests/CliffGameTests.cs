@@ -7,24 +7,13 @@ using static Game.Tests.Kit;
 
 namespace Game.Tests
 {
-	public class CliffGameTests : GameTest
+	public class CliffGameTests : MiniGameTest<PBCliffGameController>
 	{
-		private PBCliffGameController Game;
-		private PBGameGUIController Gui;
+		public CliffGameTests() : base("Game2", PBLeaderboards.CLIFFS_INDEX, CliffScene.Build) { }
 
 		private void StartPlaying()
 		{
-			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.CLIFFS_INDEX;
-			Host.RegisterScene("Game2", () => Game = CliffScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game2");
-			Host.Frame(Step);
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Slideshow.NAME, 2f, "the slideshow");
-			Run(0.5f);
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
+			SkipSlideshow();
 			RunUntil(() => Game.Input.Engaged, 8f, "play");
 		}
 

@@ -7,24 +7,13 @@ using static Game.Tests.Kit;
 
 namespace Game.Tests
 {
-	public class EelGameTests : GameTest
+	public class EelGameTests : MiniGameTest<PBEelGameController>
 	{
-		private PBEelGameController Game;
-		private PBGameGUIController Gui;
+		public EelGameTests() : base("Game1", PBLeaderboards.EELS_INDEX, EelScene.Build) { }
 
 		private void StartPlaying()
 		{
-			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.EELS_INDEX;
-			Host.RegisterScene("Game1", () => Game = EelScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game1");
-			Host.Frame(Step);
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Slideshow.NAME, 2f, "the slideshow");
-			Run(0.5f);
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
+			SkipSlideshow();
 			RunUntil(() => Game.MissedClick.activeInHierarchy, 5f, "play");
 		}
 

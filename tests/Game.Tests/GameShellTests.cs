@@ -12,7 +12,7 @@ namespace Game.Tests
 		[Fact]
 		public void SlideshowInstructionsHudPlayGameOverAndReplay()
 		{
-			LoadSteel();
+			LoadGame();
 			RunUntilState(PBGameState_Slideshow.NAME, 2f);
 			Assert.True(Gui.Slideshow.root.activeInHierarchy);
 			RunUntilState(PBGameState_Instructions.NAME, 8f);

@@ -7,24 +7,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class StrengthGameTests : GameTest
+	public class StrengthGameTests : MiniGameTest<PBStrengthGameController>
 	{
-		private PBStrengthGameController Game;
-		private PBGameGUIController Gui;
+		public StrengthGameTests() : base("Game4", PBLeaderboards.STRENGTH_INDEX, StrengthScene.Build) { }
 
 		private void StartPlaying()
 		{
-			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.STRENGTH_INDEX;
-			Host.RegisterScene("Game4", () => Game = StrengthScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game4");
-			Host.Frame(Step);
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Slideshow.NAME, 2f, "the slideshow");
-			Run(0.5f);
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
+			SkipSlideshow();
 			RunUntil(() => PBMetaGameLogic.Instance.AutoPauseEnabled && PBStrengthGameLogic.Instance.RoundNumber == 1, 10f, "the first round");
 		}
 
@@ -36,14 +25,6 @@ namespace Game.Tests
 			Host.SetMouse(320f + dx, 480f + dy, true);
 			Host.Frame(Step);
 			Host.SetMouse(320f + dx, 480f + dy, false);
-			Host.Frame(Step);
-		}
-
-		private static void TapScreen()
-		{
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
 			Host.Frame(Step);
 		}
 
@@ -85,12 +66,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheFirstGameTeachesEachSwipeInTurn()
 		{
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.STRENGTH_INDEX;
-			Host.RegisterScene("Game4", () => Game = StrengthScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game4");
-			Host.Frame(Step);
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == PBGameState_Instructions.NAME, 10f, "the instructions");
+			LoadGame();
+			RunUntilState(PBGameState_Instructions.NAME, 10f);
 			Run(1.5f);
 			TapScreen();
 			RunUntil(() => Game.Tutorial.RightGlove.activeSelf, 10f, "the swipe-right lesson");

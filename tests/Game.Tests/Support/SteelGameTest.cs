@@ -6,42 +6,15 @@ using static Game.Tests.Kit;
 
 namespace Game.Tests
 {
-	/// <summary>Loads the Steel game as the menu's Begin would, with the GameMeta scene beside it.</summary>
-	public abstract class SteelGameTest : GameTest
+	/// <summary>The Steel game, played by taps and swipes.</summary>
+	public abstract class SteelGameTest : MiniGameTest<PBSteelGameController>
 	{
-		protected PBSteelGameController Game;
-		protected PBGameGUIController Gui;
+		protected SteelGameTest() : base("Game3", PBLeaderboards.STEEL_INDEX, SteelScene.Build) { }
 
-		protected void LoadSteel()
-		{
-			PBSaveData.Instance.Globals.ActiveGameIndex.Value = PBLeaderboards.STEEL_INDEX;
-			Host.RegisterScene("Game3", () => Game = SteelScene.Build());
-			Host.RegisterScene("GameMeta", () => Gui = MetaScene.Build());
-			Application.LoadLevel("Game3");
-			Host.Frame(Step);
-		}
-
-		protected void RunUntilState(string state, float seconds)
-		{
-			RunUntil(() => Game.Machine != null && Game.Machine.ActiveStateName() == state, seconds, state);
-		}
-
-		protected static void TapScreen()
-		{
-			Host.SetMouse(320f, 480f, true);
-			Host.Frame(Step);
-			Host.SetMouse(320f, 480f, false);
-			Host.Frame(Step);
-		}
-
-		/// <summary>Skips the slideshow with a tap (help off, so no instructions) and waits for play.</summary>
+		/// <summary>Skips the slideshow (help off, so no instructions) and waits for play.</summary>
 		protected void StartPlaying()
 		{
-			PBSaveData.Instance.Globals.ShowInstructions.Value = false;
-			LoadSteel();
-			RunUntilState(PBGameState_Slideshow.NAME, 2f);
-			Run(0.5f);
-			TapScreen();
+			SkipSlideshow();
 			RunUntil(() => PBMetaGameLogic.Instance.AutoPauseEnabled, 5f, "play");
 			Run(0.5f);
 		}
