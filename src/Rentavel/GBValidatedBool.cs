@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Rentavel
@@ -33,16 +32,7 @@ namespace Rentavel
 
 		public override void Validate()
 		{
-			if( !PlayerPrefs.HasKey( Key ) )
-			{
-				SetToDefault();
-				return;
-			}
-			int stored = PlayerPrefs.GetInt( Key, 0 );
-			if( stored != 0 && stored != 1 )
-			{
-				throw new ArgumentOutOfRangeException( Key, stored, "Stored bool is not 0 or 1" );
-			}
+			ValidateStoredInt( 0, 1 );
 		}
 	}
 }

@@ -77,16 +77,7 @@ namespace Rentavel
 
 		public override void Validate()
 		{
-			if( !PlayerPrefs.HasKey( Key ) )
-			{
-				SetToDefault();
-				return;
-			}
-			int stored = PlayerPrefs.GetInt( Key, Default );
-			if( stored < Min || stored > Max )
-			{
-				throw new ArgumentOutOfRangeException( Key, stored, "Stored value outside [" + Min + ", " + Max + "]" );
-			}
+			ValidateStoredInt( Min, Max );
 		}
 
 		public override string ToString()

@@ -1,3 +1,6 @@
+using System;
+using UnityEngine;
+
 namespace Rentavel
 {
 	/// <summary>
@@ -44,5 +47,23 @@ namespace Rentavel
 		/// Throws if the stored value is not a valid one; a missing value is set to the default.
 		/// </summary>
 		public abstract void Validate();
+
+		/// <summary>
+		/// Validate for a value stored as an int: a missing value is set to the default, and one
+		/// outside [min, max] throws.
+		/// </summary>
+		protected void ValidateStoredInt( int min, int max )
+		{
+			if( !PlayerPrefs.HasKey( Key ) )
+			{
+				SetToDefault();
+				return;
+			}
+			int stored = PlayerPrefs.GetInt( Key, min );
+			if( stored < min || stored > max )
+			{
+				throw new ArgumentOutOfRangeException( Key, stored, "Stored value outside [" + min + ", " + max + "]" );
+			}
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using DorriNix;
@@ -124,29 +125,25 @@ namespace Game.Tests
 		public void TheDebugButtonClearsSavedDataOnlyInADebugBuild()
 		{
 			PBSaveData.Instance.Globals.UseMiraclePill();
-			PBDebugDeletePlayerPrefs wipe = null;
-			Host.Build(() =>
+			Action pressWipe = () =>
 			{
-				Camera();
-				wipe = Obj<PBDebugDeletePlayerPrefs>("Wipe");
-				wipe.trigger = Button("WipeButton", wipe.gameObject, 0f, 0f);
-			});
-			Run(0.5f);
-			Tap(wipe.trigger.gameObject);
-			Run(1f);
+				PBDebugDeletePlayerPrefs wipe = null;
+				Host.Build(() =>
+				{
+					Camera();
+					wipe = Obj<PBDebugDeletePlayerPrefs>("Wipe");
+					wipe.trigger = Button("WipeButton", wipe.gameObject, 0f, 0f);
+				});
+				Run(0.5f);
+				Tap(wipe.trigger.gameObject);
+				Run(1f);
+			};
+			pressWipe();
 			Assert.True(PlayerPrefs.HasKey("PB-Globals-PillCount"));
 
 			Restart();
 			Host.SetDebugBuild(true);
-			Host.Build(() =>
-			{
-				Camera();
-				wipe = Obj<PBDebugDeletePlayerPrefs>("Wipe");
-				wipe.trigger = Button("WipeButton", wipe.gameObject, 0f, 0f);
-			});
-			Run(0.5f);
-			Tap(wipe.trigger.gameObject);
-			Run(1f);
+			pressWipe();
 			Assert.False(PlayerPrefs.HasKey("PB-Globals-PillCount"));
 		}
 	}
