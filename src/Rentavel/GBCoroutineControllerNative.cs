@@ -53,9 +53,6 @@ namespace Rentavel
 			while (true)
 			{
 				Update();
-				// These yield values are GB instructions that Unity does not recognise as waits.
-				// Each loop seems to resume once per frame and not on FixedUpdate or at the end of
-				// the frame.
 				yield return GBYieldInstructions.ContinueUpdate;
 			}
 		}

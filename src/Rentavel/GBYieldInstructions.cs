@@ -9,8 +9,14 @@ namespace Rentavel
 	public static class GBYieldInstructions
 	{
 		public static readonly YieldInstruction ContinueUpdate = new YieldInstruction();
-		public static readonly YieldInstruction ContinueFixedUpdate = new YieldInstruction();
-		public static readonly YieldInstruction ContinueEndOfFrame = new YieldInstruction();
+		/// <summary>
+		/// The engine resumes a coroutine that yields this after the next fixed step.
+		/// </summary>
+		public static readonly YieldInstruction ContinueFixedUpdate = new WaitForFixedUpdate();
+		/// <summary>
+		/// The engine resumes a coroutine that yields this at the end of the frame.
+		/// </summary>
+		public static readonly YieldInstruction ContinueEndOfFrame = new WaitForEndOfFrame();
 		/// <summary>
 		/// Steps the coroutine again at once, in the same pass.
 		/// </summary>

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: coroutines (yield null, WaitForSeconds, nested IEnumerator and
-// Coroutine, any other yield instruction waits a frame) and Invoke.
+// Stand-in for the Unity engine: coroutines (yield null, WaitForSeconds, WaitForFixedUpdate after
+// the next fixed step, WaitForEndOfFrame at the frame's end, nested IEnumerator and Coroutine, any
+// other yield instruction waits a frame) and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,10 @@ namespace UnityEngine
 
 		internal float Seconds { get { return m_Seconds; } }
 	}
+
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -96,6 +101,7 @@ namespace UnityEngine
 		{
 			object w = c.waiting;
 			if (w is WaitForSeconds) return Time.time >= c.resumeTime;
+			if (w is WaitForFixedUpdate || w is WaitForEndOfFrame) return false;
 			Coroutine other = w as Coroutine;
 			if (other != null) return other.done;
 			WWW www = w as WWW;
@@ -109,6 +115,16 @@ namespace UnityEngine
 			{
 				if (c.done || c.lastFrame == Engine.FrameCount) continue;
 				if (Ready(c)) Run(c);
+			}
+			running.RemoveAll(c => c.done);
+		}
+
+		/// <summary>Resumes the coroutines that wait for this fixed step, or for the end of this frame.</summary>
+		internal static void StepWaiting<T>() where T : YieldInstruction
+		{
+			foreach (Coroutine c in running.ToArray())
+			{
+				if (!c.done && c.waiting is T) Run(c);
 			}
 			running.RemoveAll(c => c.done);
 		}

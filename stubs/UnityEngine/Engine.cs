@@ -184,6 +184,7 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				Broadcast("FixedUpdate");
 				Physics2D.Step(Time.fixedDeltaTime);
+				Coroutines.StepWaiting<WaitForFixedUpdate>();
 				Time.inFixedStep = false;
 			}
 
@@ -200,6 +201,7 @@ namespace UnityEngine
 					if (mb.enabled && mb.started) Messages.Call(mb, "OnPostRender");
 				}
 			}
+			Coroutines.StepWaiting<WaitForEndOfFrame>();
 			ProcessDestroys();
 			ProcessLevels();
 			Input.EndFrame();

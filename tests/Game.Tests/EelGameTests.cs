@@ -88,6 +88,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EelsHoldStillWhilePausedAndSwimByGameTimeAtAnyFrameRate()
+		{
+			StartPlaying();
+			RunUntil(() => Object.FindObjectsOfType<PBEelEnemy>().Any(), 5f, "an eel");
+			PBEelEnemy eel = Object.FindObjectsOfType<PBEelEnemy>().First();
+			Tap(Gui.Hud.pauseButton.gameObject);
+			RunUntil(() => Game.Machine.Paused(), 2f, "the pause");
+			Vector3 held = eel.transform.position;
+			Run(0.5f);
+			Assert.Equal(held, eel.transform.position);
+			Tap(Gui.PauseDialog.resumeButton.gameObject);
+			RunUntil(() => !Game.Machine.Paused(), 2f, "the game to resume");
+
+			Vector3 start = eel.transform.position;
+			Run(0.5f, 1f / 30f);
+			float at30 = Vector3.Distance(start, eel.transform.position);
+			start = eel.transform.position;
+			Run(0.5f, 1f / 60f);
+			float at60 = Vector3.Distance(start, eel.transform.position);
+			Assert.InRange(at60, at30 * 0.8f, at30 * 1.25f);
+			NoErrors();
+		}
+
+		[Fact]
 		public void EveryFifthRoundIsABossRoundAndOnlyQuickMissesCount()
 		{
 			Host.Build(() => Game = EelScene.Build());
