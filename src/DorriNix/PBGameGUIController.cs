@@ -302,7 +302,7 @@ namespace DorriNix
 			{
 				// if we didn't get scores from the server then populate it with local data
 				var scores = new System.Collections.Generic.List<IGBLeaderboardScore>();
-				scores.Add( new GBDeviceScore( PBSaveData.Instance.GetCurrentGame().HighScore.Value, 1, new GBDevicePlayer( "Me" ) ) ); // our Score
+				scores.Add( new GBDeviceScore( PBSaveData.Instance.GetCurrentGame().HighScore.Value, 1, new GBDevicePlayer( "Me", true ) ) ); // our Score
 				scores.AddRange( this.Leaderboard.AiScores.GetLeaderboardScores() ); // our ai's scores
 
 				GBDeviceLeaderboardResults lb = new GBDeviceLeaderboardResults( "Local", scores, scores[0], -1 );

@@ -17,8 +17,8 @@ namespace DorriNix
         }
 
         /// <summary>
-        /// Each hit counts as a meter step, so one such sword can advance the meter up to five
-        /// times.
+        /// Each hit counts as a meter step (PBSteelSword steps it), so one such sword can advance
+        /// the meter up to five times.
         /// </summary>
         public override bool UserSwiped(Vector2 hitPos, int swipeID, PBSteelGameController controller)
         {
@@ -27,7 +27,6 @@ namespace DorriNix
                 SetHitRotation();
                 // Keeps horizontal speed and replaces vertical speed with an upward 200 to 300.
                 Velocity = new Vector2(Velocity.x, new GBRange(200f, 300f).Random());
-                controller.BattleMeter.UpdateMeter();
 
                 return true;
             }

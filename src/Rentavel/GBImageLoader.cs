@@ -177,7 +177,8 @@ namespace Rentavel
 						Images.Add(image);
 					}
 	
-					Requests[url] = null;
+					// The url leaves the in-progress requests, so a failed url can be asked again.
+					Requests.Remove(url);
 	
 					// Now, loop through the callbacks and provide each non-null callback with the image		
 					p_doCallbacks(url, image, error);
@@ -191,7 +192,7 @@ namespace Rentavel
 			if(callbacks == null)
 			{
 				callbacks = new List<GBImageLoaderCallback>();
-				Callbacks.Add(url, callbacks);
+				Callbacks[url] = callbacks;
 			}
 			
 			callbacks.Add(cb);

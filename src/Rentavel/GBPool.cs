@@ -166,9 +166,10 @@ namespace Rentavel {
 				rtn.CheckoutFromPool ();
 			} else {
 				// Recycle reuses the oldest checked-out item; ReturnToPool resets it before it is
-				// handed out again.
+				// checked out again.
 				rtn = RecyclePool.First.Value;
 				rtn.ReturnToPool ();
+				rtn.CheckoutFromPool ();
 				RecyclePool.RemoveFirst ();
 			}
 			// Every handed-out item goes to the back, keeping the list ordered oldest first.

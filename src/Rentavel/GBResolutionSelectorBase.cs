@@ -20,12 +20,30 @@ namespace Rentavel
 		public int AnimatorChildIndex;
 
 		protected bool didSetInitialSprite;
-		protected GBTextureCache textureCache;
+		private GBTextureCache _textureCache;
+
+		/// <summary>
+		/// The scene's shared cache, found when first needed, so art loaded before Start uses it
+		/// too; one is made under its default name when the scene has none.
+		/// </summary>
+		protected GBTextureCache textureCache
+		{
+			get
+			{
+				if( _textureCache == null )
+				{
+					_textureCache = FindObjectOfType<GBTextureCache>();
+					if( _textureCache == null )
+					{
+						_textureCache = new GameObject( GBTextureCache.DefaultGameObjectName ).AddComponent<GBTextureCache>();
+					}
+				}
+				return _textureCache;
+			}
+		}
 
 		protected virtual void Start()
 		{
-			// The scene's shared cache, if it has one; without it every sprite is loaded afresh.
-			textureCache = FindObjectOfType<GBTextureCache>();
 		}
 
 		public abstract void SetSpriteForDeviceResolution( GBSpriteData data );

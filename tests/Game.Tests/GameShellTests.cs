@@ -12,6 +12,7 @@ namespace Game.Tests
 		[Fact]
 		public void SlideshowInstructionsHudPlayGameOverAndReplay()
 		{
+			PBSaveData.Instance.SteelGame.HighScore.Value = 2345;
 			LoadGame();
 			RunUntilState(PBGameState_Slideshow.NAME, 2f);
 			Assert.True(Gui.Slideshow.root.activeInHierarchy);
@@ -28,8 +29,8 @@ namespace Game.Tests
 			RunUntil(() => Gui.GameOver.root.activeInHierarchy, 5f, "the game-over dialog");
 			Run(2f);
 			Assert.Equal(PBSaveData.FREE_PILL_COUNT, PBSaveData.Instance.Globals.GetMiraclePillCount());
-			// Signed out: the local board of "Me" and the two computer players of this game.
-			Assert.Equal(new[] { "Computer 6", "Computer 5", "Me" }, System.Array.ConvertAll(Gui.GameOver.Leaderboard.Slots, s => s.Name.text));
+			// Signed out: the local board of "Me" with the high score, once, and the two computer players of this game.
+			Assert.Equal(new[] { "Me", "Computer 6", "Computer 5" }, System.Array.ConvertAll(Gui.GameOver.Leaderboard.Slots, s => s.Name.text));
 			Assert.Equal("Score: 0", Gui.GameOver.score.text);
 			Assert.Contains(GA.Events, e => e.EndsWith("Game3:Score|0"));
 

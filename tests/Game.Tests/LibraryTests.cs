@@ -175,7 +175,23 @@ namespace Game.Tests
 			pool.EnforceLimits = false;
 			pool.EmptyAction = GBPoolEmptyAction.Error;
 			Assert.Throws<Exception>(() => pool.CheckoutPooledItem());
-			pool.EmptyAction = GBPoolEmptyAction.Recycle;
+		}
+
+		[Fact]
+		public void AFullRecyclingPoolHandsItsOldestItemToOneCallerAtATime()
+		{
+			GBGenericObjectPool pool = Built(() =>
+			{
+				GBGenericObjectPool p = Obj<GBGenericObjectPool>("Crates");
+				for (int i = 0; i < 2; i++) Obj<GBGenericPooledItem>("Crate" + i, p.gameObject).gameObject.SetActive(false);
+				p.EnforceLimits = false;
+				p.EmptyAction = GBPoolEmptyAction.Recycle;
+				return p;
+			});
+			GBGenericPooledItem a = pool.CheckoutPooledItem();
+			GBGenericPooledItem b = pool.CheckoutPooledItem();
+			Assert.Same(a, pool.CheckoutPooledItem());
+			Assert.False(a.IsPooled());
 			Assert.Same(b, pool.CheckoutPooledItem());
 		}
 
@@ -356,6 +372,23 @@ namespace Game.Tests
 			GBImageLoader.Instance.LoadImage("file://" + png, (t, url, e) => cached = t);
 			Assert.Same(image, cached);
 		}
+
+		[Fact]
+		public void AnImageThatFailedToLoadIsLoadedAgainWhenAskedAgain()
+		{
+			string png = Path.Combine(Application.persistentDataPath, "late.png");
+			Exception error = null;
+			GBImageLoader.Instance.LoadImage("file://" + png, (t, url, e) => error = e);
+			Run(0.2f);
+			Assert.NotNull(error);
+
+			Assert.True(new GBFile<Texture2D>("late.png", GBFileLocation.PersistentData).Save(new Texture2D(16, 8)));
+			Texture2D image = null;
+			GBImageLoader.Instance.LoadImage("file://" + png, (t, url, e) => image = t);
+			Run(0.2f);
+			Assert.Equal(16, image.width);
+			NoErrors();
+		}
 		#endregion
 
 		#region Screen, layout and art selection
@@ -413,8 +446,8 @@ namespace Game.Tests
 			Assert.True(plane.sprites[0].IsVisibleInCamera() || plane.sprites[1].IsVisibleInCamera());
 		}
 
-		[Fact]
-		public void ASelectorShowsTheAtlasSpriteAtTheBestScaleFromStreamingAssets()
+		/// <summary>A 64 x 64 atlas "Art/hud" in StreamingAssets at the preferred scale, holding a 32 x 16 "heart".</summary>
+		private int WriteHudAtlas()
 		{
 			string assets = Path.Combine(DataFolder, "StreamingAssets");
 			Directory.CreateDirectory(Path.Combine(assets, "Art"));
@@ -426,20 +459,48 @@ namespace Game.Tests
 			string postfix = GBResolutionSettings.Instance.GetScale(scale).Postfix;
 			Assert.True(GBSerializer.Encode(atlas, Path.Combine(assets, "Art", "hud" + postfix + ".png"), GBEncodeFormat.BinaryString));
 			File.WriteAllBytes(Path.Combine(assets, "Art", "hud" + postfix + ".png"), new Texture2D(64, 64).EncodeToPNG());
+			return scale;
+		}
 
+		private static GBResolutionSelector Heart(GameObject parent = null)
+		{
+			GBResolutionSelector s = Obj<GBResolutionSelector>("Heart", parent);
+			s.gameObject.AddComponent<SpriteRenderer>();
+			s.EditorSpriteData = new GBSpriteData { basePath = "StreamingAssets/Art/hud", spriteName = "heart" };
+			return s;
+		}
+
+		[Fact]
+		public void ASelectorShowsTheAtlasSpriteAtTheBestScaleFromStreamingAssets()
+		{
+			int scale = WriteHudAtlas();
 			GBResolutionSelector selector = Built(() =>
 			{
 				Obj<GBTextureCache>("_TextureCache");
-				GBResolutionSelector s = Obj<GBResolutionSelector>("Heart");
-				s.gameObject.AddComponent<SpriteRenderer>();
-				s.EditorSpriteData = new GBSpriteData { basePath = "StreamingAssets/Art/hud", spriteName = "heart" };
-				return s;
+				return Heart();
 			});
 			Host.Frame(Step);
 			Sprite sprite = selector.GetComponent<SpriteRenderer>().sprite;
 			Assert.Equal(new Rect(0f, 48f, 32f, 16f), sprite.rect);
 			Assert.Equal(GBResolutionSettings.Instance.GetPixelsPerUnit(scale), sprite.pixelsPerUnit);
 			Assert.Equal(1, UnityEngine.Object.FindObjectOfType<GBTextureCache>().TextureCount());
+		}
+
+		[Fact]
+		public void APreloadedPageLoadsItsArtIntoACacheMadeWhenTheSceneHasNone()
+		{
+			int scale = WriteHudAtlas();
+			GameObject page = null;
+			GBResolutionSelector selector = Built(() =>
+			{
+				page = Obj("Page");
+				page.SetActive(false);
+				return Heart(page);
+			});
+			page.Preload();
+			GBTextureCache cache = UnityEngine.Object.FindObjectOfType<GBTextureCache>();
+			Assert.Equal(GBTextureCache.DefaultGameObjectName, cache.name);
+			Assert.Same(cache.GetTexture(selector.EditorSpriteData.GetTextureCacheKey(scale)).texture, selector.GetComponent<SpriteRenderer>().sprite.texture);
 		}
 		#endregion
 	}

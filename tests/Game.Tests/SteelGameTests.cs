@@ -39,21 +39,54 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FifteenSwipesOpenAChestForCoins()
+		public void SlashingFillsTheMeterWhichPaysAChestOpenedByFifteenSwipesThenAHeart()
 		{
 			StartPlaying();
-			PBSteelGameLogic.Instance.SpawnChestCount = 1;
-			RunUntil(() => Flying<PBSteelChest>() != null, 5f, "a chest");
-			PBSteelChest chest = Flying<PBSteelChest>();
-			for (int i = 0; i < 15; i++)
+			// Two spare hearts for swords left to fall beside a mask; the meter's heart is counted as it comes.
+			PBMetaGameLogic meta = PBMetaGameLogic.Instance;
+			meta.AwardHearts(null, 2);
+			int hearts = meta.Hearts, paid = 0;
+			meta.HeartsChanged += (o, e) => { if (meta.Hearts > hearts) paid++; hearts = meta.Hearts; };
+			PBSteelChest chest = null;
+			for (float t = 0f; paid == 0 || chest == null; t += Step)
 			{
-				Swipe(chest.gameObject);
-				if (i < 14) Assert.True(chest.collider2D.enabled);
+				Assert.True(t < 300f, "Timed out filling the meter");
+				Assert.False(meta.GameOver);
+				if (chest == null && (chest = Flying<PBSteelChest>()) != null)
+				{
+					for (int i = 0; i < 15; i++)
+					{
+						Assert.True(chest.collider2D.enabled);
+						Swipe(chest.gameObject);
+					}
+					RunUntil(() => meta.CoinPoints > 0, 2f, "the coins");
+					Assert.Contains(meta.CoinPoints, new[] { 10, 15, 25 });
+					Assert.Equal("+" + meta.CoinPoints, chest.AwardText.text);
+				}
+				PBSteelSword sword = Object.FindObjectsOfType<PBSteelSword>().FirstOrDefault(s => s.collider2D.enabled && s.transform.position.y > -180f && Object.FindObjectsOfType<PBSteelMask>().All(m => Mathf.Abs(m.transform.position.x - s.transform.position.x) > 70f || Mathf.Abs(m.transform.position.y - s.transform.position.y) > 90f));
+				if (sword != null) Swipe(sword.gameObject); else Host.Frame(Step);
 			}
-			RunUntil(() => PBMetaGameLogic.Instance.CoinPoints > 0, 2f, "the coins");
-			Assert.Contains(PBMetaGameLogic.Instance.CoinPoints, new[] { 10, 15, 25 });
-			Assert.Equal("+" + PBMetaGameLogic.Instance.CoinPoints, chest.AwardText.text);
+
+			// So many hits reuse the few sparks, and the game still throws swords to slash.
+			int score = meta.Score;
+			RunUntil(() => Flying<PBSteelSword>() != null, 10f, "another sword");
+			Swipe(Flying<PBSteelSword>().gameObject);
+			Assert.True(meta.Score > score);
 			NoErrors();
+		}
+
+		[Fact]
+		public void AGoldSwordStepsTheMeterOnceAHit()
+		{
+			PBSteelGameController game = null;
+			Host.Build(() => game = SteelScene.Build());
+			game.BattleMeter.ResetMeter();
+			PBSteelInigosSword gold = (PBSteelInigosSword)game.InigosSwordPool.CheckoutPooledItem();
+			Transform figure = game.BattleMeter.FrontAnim.transform;
+			float start = figure.position.x;
+			Assert.True(gold.UserSwiped(Vector2.zero, 1, game));
+			// The front track is 250 units in 125 steps.
+			Assert.Equal(-2f, figure.position.x - start, 3);
 		}
 
 		[Fact]

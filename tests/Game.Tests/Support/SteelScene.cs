@@ -29,7 +29,10 @@ namespace Game.Tests
 			c.Trails = new TrailRenderer_Base[] { Obj<Trail>("Trail", c.SceneRoot) };
 
 			c.HitFlashPool = Pool<PBHitFlashPool, PBHitFlash>("HitFlashes", c.SceneRoot, "flash");
+			// Sparks never hand themselves back: a few of them, the oldest reused.
 			c.HitSparkPool = Pool<PBSteelHitSparkPool, PBSteelSpark>("Sparks", c.SceneRoot, "spark");
+			c.HitSparkPool.MaxCapacity = 4;
+			c.HitSparkPool.EmptyAction = GBPoolEmptyAction.Recycle;
 			c.MissedSwordPool = MissedPool("MissedSwords", c);
 			c.MissedInigosSwordPool = MissedPool("MissedInigoSwords", c);
 			// The enemy pools sit outside the scene root, which the game switches on with all its children.
@@ -141,10 +144,10 @@ namespace Game.Tests
 			meter.Footsteps = new[] { Clip("step1"), Clip("step2") };
 			meter.FrontStart = Obj("FrontStart", meter.gameObject, 125f);
 			meter.FrontEnd = Obj("FrontEnd", meter.gameObject, -125f);
-			meter.FrontCollectChest = Obj("FrontChest", meter.gameObject, -60f);
+			meter.FrontCollectChest = Obj("FrontChest", meter.gameObject, 100f);
 			meter.BackStart = Obj("BackStart", meter.gameObject, -125f);
 			meter.BackEnd = Obj("BackEnd", meter.gameObject, 125f);
-			meter.BackCollectChest = Obj("BackChest", meter.gameObject, 60f);
+			meter.BackCollectChest = Obj("BackChest", meter.gameObject, -100f);
 			meter.FrontAnim = Obj<Animator>("FrontFigure", meter.gameObject);
 			meter.FrontAnim.runtimeAnimatorController = new RuntimeAnimatorController()
 				.AddState("Front Meter Loop A Idle", 1f, true)
@@ -158,14 +161,15 @@ namespace Game.Tests
 				.AddState("Back Meter Loop Idle", 1f, true)
 				.AddState("Back Meter Step", 0.2f, false, "Back Meter Loop Idle")
 				.AddTrigger("Play A", "Back Meter Step");
-			meter.FrontGoodie = Goodie("FrontGoodie", meter.FrontCollectChest, c);
-			meter.BackGoodie = Goodie("BackGoodie", meter.BackCollectChest, c);
+			// The goodies stand beside the chest markers, which the meter hides.
+			meter.FrontGoodie = Goodie("FrontGoodie", meter, 100f, c);
+			meter.BackGoodie = Goodie("BackGoodie", meter, -100f, c);
 			return meter;
 		}
 
-		private static PBSteelMeterGoodie Goodie(string name, GameObject at, PBSteelGameController c)
+		private static PBSteelMeterGoodie Goodie(string name, PBSteelMeter meter, float x, PBSteelGameController c)
 		{
-			PBSteelMeterGoodie goodie = Obj<PBSteelMeterGoodie>(name, at);
+			PBSteelMeterGoodie goodie = Obj<PBSteelMeterGoodie>(name, meter.gameObject, x);
 			goodie.AppearParticles = Obj<ParticleSystem>("Appear", goodie.gameObject);
 			goodie.CollectParticles = Obj<ParticleSystem>("Collect", goodie.gameObject);
 			goodie.ChestVisuals = Obj("Chest", goodie.gameObject);
