@@ -162,14 +162,14 @@ namespace Game.Tests
 				.AddState("Back Meter Step", 0.2f, false, "Back Meter Loop Idle")
 				.AddTrigger("Play A", "Back Meter Step");
 			// The goodies stand beside the chest markers, which the meter hides.
-			meter.FrontGoodie = Goodie("FrontGoodie", meter, 100f, c);
-			meter.BackGoodie = Goodie("BackGoodie", meter, -100f, c);
+			meter.FrontGoodie = Goodie("FrontGoodie", meter.FrontCollectChest, c);
+			meter.BackGoodie = Goodie("BackGoodie", meter.BackCollectChest, c);
 			return meter;
 		}
 
-		private static PBSteelMeterGoodie Goodie(string name, PBSteelMeter meter, float x, PBSteelGameController c)
+		private static PBSteelMeterGoodie Goodie(string name, GameObject marker, PBSteelGameController c)
 		{
-			PBSteelMeterGoodie goodie = Obj<PBSteelMeterGoodie>(name, meter.gameObject, x);
+			PBSteelMeterGoodie goodie = Obj<PBSteelMeterGoodie>(name, marker.transform.parent.gameObject, marker.transform.localPosition.x);
 			goodie.AppearParticles = Obj<ParticleSystem>("Appear", goodie.gameObject);
 			goodie.CollectParticles = Obj<ParticleSystem>("Collect", goodie.gameObject);
 			goodie.ChestVisuals = Obj("Chest", goodie.gameObject);
