@@ -191,10 +191,12 @@ namespace Rentavel
 			float py = result.y - ys;
 			
 			float xx = px%gridWidth;
+			if(xx < 0) xx += gridWidth;
 			float xxa = gridWidth - xx;
 			float xxs = xx < xxa ? xx : -xxa;
 			
 			float yy = py%gridHeight;
+			if(yy < 0) yy += gridHeight;
 			float yya = gridHeight - yy;
 			float yys = yy < yya ? yy : -yya;
 			

@@ -502,6 +502,14 @@ namespace Game.Tests
 			Assert.Equal(GBTextureCache.DefaultGameObjectName, cache.name);
 			Assert.Same(cache.GetTexture(selector.EditorSpriteData.GetTextureCacheKey(scale)).texture, selector.GetComponent<SpriteRenderer>().sprite.texture);
 		}
+
+		[Fact]
+		public void AGridSnapsAPointOnEachSideOfTheOriginToItsNearestLines()
+		{
+			GBGrid2D grid = Built(() => Obj<GBGrid2D>("Grid", null, 3f, 0f));
+			Assert.Equal(new Vector3(23f, 10f, 0f), grid.SnapToGrid(new Vector3(23.4f, 6.8f, 0f), 10f, 10f));
+			Assert.Equal(new Vector3(-27f, -10f, 0f), grid.SnapToGrid(new Vector3(-24f, -8f, 0f), 10f, 10f));
+		}
 		#endregion
 	}
 }
