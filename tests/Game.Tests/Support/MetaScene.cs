@@ -97,7 +97,7 @@ namespace Game.Tests
 			board.LoginGroup = Obj("Login", board.gameObject);
 			board.LoginButton = Button("LoginButton", board.LoginGroup, 0f, -120f);
 			board.MaxFieldWidthObject = Obj("FieldWidth", board.gameObject);
-			board.MaxFieldWidthObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(200, 20), new Rect(0f, 0f, 200f, 20f), new Vector2(0.5f, 0.5f), 1f);
+			board.MaxFieldWidthObject.AddComponent<SpriteRenderer>().sprite = SteelScene.Blank(200, 20);
 			board.Slots = new PBLeaderboardSlot[3];
 			for (int i = 0; i < board.Slots.Length; i++)
 			{
