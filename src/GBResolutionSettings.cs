@@ -62,7 +62,8 @@ public class GBResolutionSettings
 	
 	/// <summary>
 	/// Ordinal 1 is the preferred scale, 2 one step smaller and so on; when that would go below
-	/// index 0 it steps the same distance above the preferred one instead.
+	/// index 0 it gives index ordinal - 1, the next scale above those already given, so
+	/// ordinals 1 to ScaleCount give each index once.
 	/// </summary>
 	public int GetIndexForOrdinal( int ordinal = 1 ) /* 1, 2, or 3 */
 	{
@@ -239,13 +240,12 @@ public class GBResolutionSettings
 			if( instance == null ) {
 				lock (syncRoot) 
 				{
+					// Initialized before it is published, so no other thread sees it half made.
 					if( instance == null ) {
-						instance = CreateDefaultInstance();
+						GBResolutionSettings settings = CreateDefaultInstance();
+						settings.Initialize();
+						instance = settings;
 					}
-					
-					// Initialize runs only on the first creation, because the outer null check
-					// skips the lock once instance is set.
-					instance.Initialize();
 				}
 			}
 			

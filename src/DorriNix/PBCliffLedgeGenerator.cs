@@ -226,7 +226,8 @@ namespace DorriNix
 				GBSpawn coin = SpawnSingleCoin( Points.GetNextPoint() );
 				spawn2.ActivateSpawn( Points.GetNextPoint(), this );
 				spawn1.transform.Translate( H_SHIFT_ALL + H_SQUEEZE, 0, 0 );
-				coin.transform.Translate( H_SHIFT_ALL, 0, 0 );
+				if( coin != null )
+					coin.transform.Translate( H_SHIFT_ALL, 0, 0 );
 				spawn2.transform.Translate( H_SHIFT_ALL - H_SQUEEZE, 0, 0 );
 				yield return new GBWaitForSeconds( LaunchDelay.Random() );
 			}

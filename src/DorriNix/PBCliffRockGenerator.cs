@@ -198,7 +198,7 @@ namespace DorriNix
 			{
 				PBCliffRock boulder = SpawnBoulder(Points.GetNextPoint ());
 
-				if (AreComets) {
+				if (AreComets && boulder != null) {
 					boulder.SetComet ();
 				}
 
@@ -240,7 +240,7 @@ namespace DorriNix
 			protected PBCliffRock SpawnBoulder(GBSpawnPoint point)
 			{
 				// The checkout can return null, so callers of SpawnBoulder must handle a null
-				// rock; SpawnEnemy then calls SetComet on it without a check.
+				// rock.
 				PBCliffRock rock = Pool.CheckoutPooledItem();
 
 				if (rock != null)

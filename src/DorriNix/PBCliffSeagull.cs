@@ -279,10 +279,9 @@ namespace DorriNix
 					{
 						GBVector2FacingDirection naturalFacing = FlyLeft ? GBVector2FacingDirection.Left : GBVector2FacingDirection.Right;
 						Quaternion newDirection = ((Vector2)transform.position).FaceObject((Vector2)LockTarget, naturalFacing);
-						// The lerp factor grows as time passes and reaches 1 at the end of the
-						// rotate time; if the rotate time falls to the delay, this divides by
-						// zero.
-						transform.rotation = Quaternion.Lerp (transform.rotation, newDirection, RotateToTimer / (RotateTowardsWestlyTime - RotateTowardsWestlyDelay));
+						// The lerp factor grows from 0 after the delay and reaches 1 at the end of
+						// the rotate time.
+						transform.rotation = Quaternion.Lerp (transform.rotation, newDirection, (RotateToTimer - RotateTowardsWestlyDelay) / RotateTowardsWestlyTime);
 					}
 					
 					RotateToTimer += Time.deltaTime;

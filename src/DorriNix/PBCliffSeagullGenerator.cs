@@ -209,7 +209,7 @@ namespace DorriNix {
 				} else {
 					// When only one side is used, the side is chosen once for the whole wave, so
 					// every line comes from the same edge.
-					Points = UnityEngine.Random.Range(0f, 100f) > 50 ? Generator.Points.Seagulls_Left : Generator.Points.Seagulls_Right;
+					FromLeft(UnityEngine.Random.Range(0f, 100f) > 50);
 					Points.Random = Random;
 					Points.SetSegmentLength(SegmentLength);
 				}

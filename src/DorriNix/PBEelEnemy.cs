@@ -600,8 +600,8 @@ namespace DorriNix
 				{
 					if (RotateTowardsButtercupDelay < RotateToTimer)
 					{
-						var newRotation = ((Vector2)transform.position).FaceObject(Buttercup.transform.position, GBVector2FacingDirection.UP);
-						transform.rotation = Quaternion.Lerp(transform.rotation, newRotation, RotateToTimer / (RotateTowardsButtercupTime - RotateTowardsButtercupDelay));
+						var newRotation = ((Vector2)transform.position).FaceObject(Buttercup.transform.position, GBVector2FacingDirection.DOWN);
+						transform.rotation = Quaternion.Lerp(transform.rotation, newRotation, (RotateToTimer - RotateTowardsButtercupDelay) / RotateTowardsButtercupTime);
 					}
 					RotateToTimer += deltaTime;
 					RotateTowardsButtercupTime -= RotateTowardsButtercupAcceleration * deltaTime;

@@ -56,7 +56,7 @@ public class PBEelState_Play : PBEelState
         
         Controller.TouchSplashes.EnableInput = false;
         
-        Controller.MissedClick.SetActive(true);
+        Controller.MissedClick.SetActive(false);
         
         Round.Stop();
     }

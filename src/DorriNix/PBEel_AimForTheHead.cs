@@ -44,7 +44,7 @@ namespace DorriNix
 
             ProcessSettings( delegate( PBEelAttackSettings settings )
             {
-                settings.LaunchDelay = SWIM_HARD;
+                settings.PreAttackSwimSpeed = settings.AttackSwimSpeed = settings.PostButtercupSwimSpeed = SWIM_HARD;
                 settings.LaunchDelay = LAUNCH_CRAZY;
 
 

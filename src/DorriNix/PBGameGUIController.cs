@@ -104,9 +104,8 @@ namespace DorriNix
 
 			for( int i = 0; i < hearts.Length; i++ )
 			{
-				// One heart fewer than the count is shown. With 3 hearts, only slots 0 and 1 are
-				// active.
-				this.hearts[i].SetActive( i < numHearts - 1 );
+				// One slot a heart: with 3 hearts, slots 0 to 2 are active.
+				this.hearts[i].SetActive( i < numHearts );
 			}
 		}
 

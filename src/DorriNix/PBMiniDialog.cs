@@ -59,11 +59,14 @@ namespace DorriNix
 			fadeTween.Settings.skipFrames = 1;
 			fadeTween.UseRealTime = true;
 
-			// Any running show or hide is stopped so two groups never drive the same objects.
+			// Any running show or hide is stopped so two groups never drive the same objects. A
+			// hide cut short this way does not hide the dialog that is showing again.
 			if(animGroup != null)
 			{
+				animGroup.Stopped -= AnimationOffFinished;
 				animGroup.Stop();
 			}
+			AnimatingOff = false;
 
 			animGroup = new GBCoroutineGroup(fadeTween, backTween);
 			return controller.StartCoroutine(animGroup);

@@ -48,7 +48,6 @@ namespace DorriNix
                     GBTween.CreateFromSettings(Controller.Main.Logo, OUT_TWEEN_TAG),
                     GBTween.CreateFromSettings(Controller.Main.PlayBtn.gameObject, OUT_TWEEN_TAG),
                     GBTween.CreateFromSettings(Controller.Main.AwardsBtn.gameObject, OUT_TWEEN_TAG),
-                    GBTween.CreateFromSettings(Controller.Main.AwardsBtn.gameObject, OUT_TWEEN_TAG),
                     GBTween.CreateFromGroup(Controller.Main.BottomBtnsGroup, OUT_TWEEN_TAG),
                     GBTween.CreateFromSettings(Controller.Main.NewGameNotificationGroup, OUT_TWEEN_TAG),
                     GBTween.CreateFromSettings(Controller.Main.NewAwardNotificationGroup, OUT_TWEEN_TAG),
@@ -82,8 +81,9 @@ namespace DorriNix
         protected override void AnimateInComplete()
         {
             // The flag is set before the dialog opens, so the prompt appears at most once even if
-            // the app closes while it is up.
-            if (PBSaveData.Instance.ShouldShowRateDialog())
+            // the app closes while it is up. While another modal pauses the machine, it waits for
+            // a later visit.
+            if (PBSaveData.Instance.ShouldShowRateDialog() && !Machine.Paused())
             {
                 PBSaveData.Instance.SetShowedRateDialog();
                 ShowRateDialog();
@@ -99,8 +99,7 @@ namespace DorriNix
         //-------------------------------------------------------------------------
         private void ShowRateDialog()
         {
-			// Only one modal at a time: if the machine is already paused, the prompt is skipped
-			// for this visit.
+			// Only one modal at a time: if the machine is already paused, the prompt is skipped.
 			if (!Machine.Paused())
 			{
 				Machine.Pause();

@@ -65,14 +65,13 @@ namespace DorriNix {
             if (ActionSequence.Count == 0) {
                 // Create a list and add the required number of regular attacks/punches
                 List<bool> pattern = new List<bool>();
-                // Random() is called again on every loop test, so the count is not one fixed draw
-                // from the set. The same is true for the rages loop below.
-                for (int i = 0; i < AttacksBeforeGivingOpening.Random(); ++i) {
+                // Each count is one draw from its set. The same is true for the rages loop below.
+                for (int i = 0, attacks = AttacksBeforeGivingOpening.Random(); i < attacks; ++i) {
                     pattern.Add(true);
                 }
 
                 // Add the required number of rages to the list
-                for (int i = 0; i < RagesBeforeGivingOpening.Random(); ++i) {
+                for (int i = 0, rages = RagesBeforeGivingOpening.Random(); i < rages; ++i) {
                     pattern.Add(false);
                 }
 
@@ -89,8 +88,8 @@ namespace DorriNix {
                         // adds no extra punches.
                         ActionSequence.Enqueue(PBStrengthFezzikAction.Single_Punch);
 
-                        // RandomInt is also drawn again on every loop test.
-                        for (int j = 0; j < RagePunchCount.RandomInt() - 1; ++j) {
+                        // The punch count is drawn once for each rage.
+                        for (int j = 0, punches = RagePunchCount.RandomInt(); j < punches - 1; ++j) {
                             ActionSequence.Enqueue(PBStrengthFezzikAction.Rage_Punch);   
                         }                                
                     }

@@ -145,6 +145,7 @@ namespace DorriNix {
                 punchTime = 0.7f;
                 openTime = 0.8f;
                 ponderTime = new GBRange(punchTime, punchTime);
+                punchReactionTime = new GBRange(openTime, openTime);
                 attacksBeforeBothUp = new GBIntSet(1, 2, 2, 3, 3, 3);
                 ragesBeforeBothUp = new GBIntSet(0, 1);
                 ragePunchCount = new GBRange(2.0f, 2.0f);
@@ -172,10 +173,10 @@ namespace DorriNix {
                     ragePunchCount,
                     noPonderTimeBeforeGiveOpeningChance);
                 
-                // Only punchTime and openTime change here, and the ranges are not rebuilt from
-                // them, so this level repeats the previous level's values.
                 punchTime = 0.55f;
                 openTime = 0.65f;
+                ponderTime = new GBRange(punchTime, punchTime);
+                punchReactionTime = new GBRange(openTime, openTime);
                 AddAILevel(rageTime,
                     ponderTime,
                     punchReactionTime,

@@ -290,13 +290,11 @@ namespace DorriNix {
                 float distance = Vector2.Distance(SwipeStartPos, Input.mousePosition);
                 if (distance > MIN_SWIPE_DISTANCE) {
                     Vector2 swipe = Input.mousePosition - SwipeStartPos;
-                    // Mostly vertical swipes only count when they go up. A downward swipe falls
-                    // through and clears the start position.
+                    // The start position is cleared first, so a held swipe is reported once.
+                    SwipeStartPos = Vector3.zero;
+                    // Mostly vertical swipes only count when they go up.
                     if (Mathf.Abs(swipe.x) < Mathf.Abs(swipe.y)) {
                         if (swipe.y > 0) {
-                            // The return happens before the start position is cleared, so a held
-                            // swipe keeps being reported. This is only harmless because Westley is
-                            // no longer idle by then.
                             return TryLimitSwipeDirection(PBStrengthSwipeDir.UP);
                         }
                     } else {
@@ -307,8 +305,6 @@ namespace DorriNix {
                             return TryLimitSwipeDirection(PBStrengthSwipeDir.RIGHT);
                         }
                     }
-
-                    SwipeStartPos = Vector3.zero;
                 }
             }
 

@@ -108,8 +108,9 @@ namespace Rentavel
 				{
 					LinkedListNode<GBCoroutine> next = node.Next; // Is stored before modifying the node
 
-					// Remove anything that is finished since we no longer have to track them
-					if (node.Value.State != GBCoroutineState.Running)
+					// Remove anything that is finished since we no longer have to track them; a
+					// paused child is still to finish.
+					if (node.Value.State != GBCoroutineState.Running && node.Value.State != GBCoroutineState.Paused)
 					{
 						_runners.Remove(node);
 					}

@@ -88,9 +88,6 @@ namespace Rentavel
 			const int FOO_BIGGER = 1;
 			const int FOO_SMALLER = -1;
 			
-			int higherIsBetterMultiplier = HigherIsBetter ? FOO_SMALLER : FOO_BIGGER;
-			int higherIsWorseMultiplier = HigherIsBetter ? FOO_BIGGER : FOO_SMALLER;
-			
 			// if we get NULL, bail with the order
 			if(null == a && null == b)
 			{
@@ -99,17 +96,16 @@ namespace Rentavel
 			
 			if(null == a)
 			{
-				return higherIsWorseMultiplier;
+				return FOO_BIGGER;
 			}
 			
 			if(null == b)
 			{
-				return higherIsBetterMultiplier;
+				return FOO_SMALLER;
 			}
 			
-			// Value is a long; a difference beyond int range wraps in the cast and can flip the
-			// sign of the result.
-			int ret = (int)(a.Value - b.Value);
+			// Compared rather than subtracted, so a long difference cannot wrap.
+			int ret = a.Value.CompareTo(b.Value);
 			
 			// When using higher is better, we want to flip comparison
 			if(HigherIsBetter) ret *= -1;
@@ -123,11 +119,11 @@ namespace Rentavel
 				}
 				else if(a.Player.IsLocalPlayer)
 				{
-					ret = higherIsBetterMultiplier;
+					ret = FOO_SMALLER;
 				}
 				else if(b.Player.IsLocalPlayer)
 				{
-					ret = higherIsWorseMultiplier;
+					ret = FOO_BIGGER;
 				}
 			}
 			

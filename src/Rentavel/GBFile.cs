@@ -160,7 +160,7 @@ namespace Rentavel
 
 		private byte[] p_ReadWWWBytes( string unityAbsolutePath )
 		{
-			WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
+			using WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
 			
 			// An empty error string counts as success as well as null.
 			if( www.error == null || www.error == string.Empty) {
@@ -204,9 +204,8 @@ namespace Rentavel
 				this.error = e;
 			}
 
-			// Runs even after a failure, so data becomes the converted null and error keeps the
-			// exception.
-			this.data = (T)Convert.ChangeType( result, typeof(T) );
+			// Runs even after a failure, so data becomes null and error keeps the exception.
+			this.data = (T)(object)result;
 
 			return result != null;
 		}
@@ -228,7 +227,7 @@ namespace Rentavel
 		
 		public String p_WWWReadText( string unityAbsolutePath )
 		{
-			WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
+			using WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
 
 			if( www.error == null || www.error == string.Empty) {
 				return www.text;
@@ -303,7 +302,7 @@ namespace Rentavel
 				// StreamingAssets, PersistentData and TempData are all read through WWW, so the
 				// path must be one WWW accepts.
 				default: {
-					WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
+					using WWW www = GBFileUtils.LoadSynchronousWWW( unityAbsolutePath );
 
 					if( www.error == null || www.error == string.Empty ) {
 						// The texture is not CPU-readable, so a texture loaded here cannot be

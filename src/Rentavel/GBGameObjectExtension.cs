@@ -156,9 +156,8 @@ namespace Rentavel
 			var meshFilter = value.GetComponent<MeshFilter>();
 			if (null != meshFilter && null != meshFilter.sharedMesh)
 			{
-				// sharedMesh.bounds is in the mesh's local space, while sprite bounds are in world
-				// space, so results from the two paths are not in the same space.
-				return meshFilter.sharedMesh.bounds;
+				// The renderer's bounds are the mesh's in world space, as sprite bounds are.
+				return value.renderer.bounds;
 			}
 
 			return new Bounds();
@@ -299,11 +298,15 @@ namespace Rentavel
 				throw new NullReferenceException("name string is null.");
 			}
 
-			// Transform.Find searches direct children only, unless name is a path such as "a/b",
-			// so "deeply" does not hold for plain names.
+			// Transform.Find searches direct children and paths such as "a/b"; a plain name not
+			// found there is then looked up among all the deeper progeny.
 			Transform childTransform = value.transform.Find(name);
 
 			GameObject childGameObject = (childTransform) ? childTransform.gameObject : null;
+			if (null == childGameObject)
+			{
+				value.ProcessChildren((GameObject child) => { if (child.name == name) childGameObject = child; return null == childGameObject; });
+			}
 
 			if (null == childGameObject) 
 			{

@@ -36,10 +36,11 @@ namespace Rentavel
 				float difference, ownerSize;
 				if(resizeToScreenByWidth && resizeToScreenByHeight)
 				{
-					// With both axes chosen, the axis that overflows more sets the single uniform
-					// scale.
-					difference = differenceWidth > differenceHeight ? differenceWidth : differenceHeight;
-					ownerSize = differenceWidth > differenceHeight ? ownerExtents.size.x : ownerExtents.size.y;
+					// With both axes chosen, the axis that overflows by the larger fraction of its
+					// size sets the single uniform scale.
+					bool byWidth = differenceWidth / ownerExtents.size.x > differenceHeight / ownerExtents.size.y;
+					difference = byWidth ? differenceWidth : differenceHeight;
+					ownerSize = byWidth ? ownerExtents.size.x : ownerExtents.size.y;
 				}
 				else if(resizeToScreenByWidth)
 				{

@@ -111,9 +111,10 @@ namespace Rentavel
             GooglePlayConnection.ActionConnectionResultReceived += initCallback;
             // Attempt to connect...
     		SA_Singleton<GooglePlayConnection>.instance.connect();
-            // Plain assignment replaces every handler on this event, including a pending
-            // ConnectionFailure added above, which therefore never runs.
-            GooglePlayConnection.ActionPlayerDisconnected = OnPlayerDisconnected;
+            // Removed before it is added, so a second sign-in keeps one; other handlers, such as a
+            // pending ConnectionFailure above, stay.
+            GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
+            GooglePlayConnection.ActionPlayerDisconnected += OnPlayerDisconnected;
         }
 
         private void OnPlayerDisconnected()
@@ -163,21 +164,21 @@ namespace Rentavel
 
         public override void ReportAchievement(string achievementID, int stepsCompleted, double percentComplete)
         {
-            Action<AGSUpdateAchievementResponse> googleCallback = null;
-            googleCallback = delegate(AGSUpdateAchievementResponse response)
+            Action<GP_GamesResult> googleCallback = null;
+            googleCallback = delegate(GP_GamesResult response)
             {
                 // Progress is sent as an increment of stepsCompleted; percentComplete is not used.
-                AGSAchievementsClient.UpdateAchievementCompleted -= googleCallback;
-                if (((AGSRequestResponse)response).IsError())
+                GooglePlayManager.ActionAchievementUpdated -= googleCallback;
+                if (response.isFailure)
                 {
-                    this.OnReportAchievementFinished(new GBGameServicesError("Submit achievement progress failed: " + ((AGSRequestResponse)response).error, GBGameServicesError.SUBMIT_ACHIEVEMENT_PROGRESS_ERROR, domain: GOOGLE_ERROR_DOMAIN));
+                    this.OnReportAchievementFinished(new GBGameServicesError("Submit achievement progress failed: " + response.message + "; " + response.response.ToString(), GBGameServicesError.SUBMIT_ACHIEVEMENT_PROGRESS_ERROR, domain: GOOGLE_ERROR_DOMAIN, nativeCode: (int)response.response));
                 }
                 else
                 {
                     this.OnReportAchievementFinished(null);
                 }
             };
-            AGSAchievementsClient.UpdateAchievementCompleted += googleCallback;
+            GooglePlayManager.ActionAchievementUpdated += googleCallback;
             GooglePlayManager.instance.IncrementAchievementById(achievementID, stepsCompleted);
         }
 

@@ -19,10 +19,8 @@ namespace Rentavel
 		
 		void Awake()
 		{
-			// Removing first keeps the handler from being added twice. There is no OnEnable, so
-			// once OnDisable has unsubscribed, re-enabling does not subscribe again.
-			GBAudioManager.Instance.MusicVolumeChanged -= VolumeChangeListener;
-			GBAudioManager.Instance.MusicVolumeChanged += VolumeChangeListener;
+			// Without a source there is nothing to set up; SetVolume then only unsubscribes.
+			if(source == null) return;
 			// Volume comes only from MusicVolume, and music keeps playing when the listener is
 			// paused.
 			source.ignoreListenerVolume = true;
@@ -34,6 +32,15 @@ namespace Rentavel
 			{
 				source.Play();
 			}
+		}
+		
+		void OnEnable()
+		{
+			// Removing first keeps the handler from being added twice. Each enable subscribes
+			// again after OnDisable, and picks up a volume changed meanwhile.
+			GBAudioManager.Instance.MusicVolumeChanged -= VolumeChangeListener;
+			GBAudioManager.Instance.MusicVolumeChanged += VolumeChangeListener;
+			SetVolume();
 		}
 		
 		void OnDisable()

@@ -11,17 +11,16 @@ namespace Rentavel
 		{
 			if(message == null) message = string.Empty;
 
-			// The current scale is always captured, even if stopUnityTime is false, so Hide
-			// restores what was in place at Show.
-			_revertTimeScale = Time.timeScale;
+			// The current scale is captured, even if stopUnityTime is false, so Hide restores
+			// what was in place at the first Show; a second Show keeps it.
+			if(null == _indicatorInstance) _revertTimeScale = Time.timeScale;
 			if(stopUnityTime)
 			{
 				Time.timeScale = 0.0f;
 			}
 			Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 			Handheld.StartActivityIndicator();
-			// A marker that the indicator is showing; Hide does nothing while it is null. Showing
-			// twice overwrites the saved scale with 0.
+			// A marker that the indicator is showing; Hide does nothing while it is null.
 			_indicatorInstance = new object();
 		}
 		/// <summary>

@@ -22,6 +22,8 @@ public class GBParticleSoundPlayer : GBMonoBehaviour
 		int count = particleSystem.particleCount;
 		// Negative or zero means no matching change this frame, so nothing plays.
 		int diff = Type==GBParticleSoundPlayerType.OnSpawn ? (count-particleCount) : (particleCount-count);
+		// At most MaxPerUpdate sounds a frame.
+		diff = Mathf.Min( diff, MaxPerUpdate );
 		
 		if( diff == 1 ) 
 		{

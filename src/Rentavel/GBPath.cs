@@ -39,7 +39,7 @@ namespace Rentavel {
 		void OnDrawGizmos() {
 			// A spline needs at least two points to draw.
 			if (ShowInEditor && Points.Count >= 2)
-				Spline.GizmoDraw((Vector3[])GetPath(), 1f, EasingType.Linear, EaseIn, EaseOut);
+				Spline.GizmoDraw((Vector3[])GetPath(), 1f, EaseType, EaseIn, EaseOut);
 		}
 		
 		/// <summary>

@@ -67,9 +67,8 @@ namespace Rentavel
                 {
                     UnityEngine.Object.DestroyImmediate(image);
                 }
-                // Keeps the key with a null value, so ContainsImage stays true after disposal and
-                // the photo is never reloaded.
-                cache[id] = null;
+                // The key goes too, so the photo is loaded again when next asked for.
+                cache.Remove(id);
             }
         }
 

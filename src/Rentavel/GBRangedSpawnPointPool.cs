@@ -94,8 +94,8 @@ namespace Rentavel
 			}
 
 			// Index over SegmentCount - 1 spreads points end to end; with 4 segments alpha is 0,
-			// 1/3, 2/3, 1. With one segment this divides by zero.
-			float alpha = IsContinuous () ? UnityEngine.Random.Range(0.0f, 1.0f) : GetNextIndex () / (SegmentCount - 1.0f);
+			// 1/3, 2/3, 1. One segment gives its one point at Begin.
+			float alpha = IsContinuous () ? UnityEngine.Random.Range(0.0f, 1.0f) : GetNextIndex () / Mathf.Max(SegmentCount - 1.0f, 1.0f);
 			ReturnedPoint.transform.position = Vector3.Lerp (Begin.position, End.position, alpha);
 			// Euler angles are lerped componentwise, so wrapping near 360 degrees can turn the
 			// long way.

@@ -71,7 +71,8 @@ namespace Rentavel {
         public override void ResetPool()
         {
 			NextRowIdx = 0;
-			NextColIdx = 0;
+			// The next index is taken before use, so a forward pass starts one before cell 0.
+			NextColIdx = Reverse ? 0 : -1;
         }
                 
         // Choose the given point in this sequence, given the

@@ -165,7 +165,7 @@ namespace Rentavel
 
 				using( var writer = new StreamWriter(path) )
 				{
-					writer.Write( Convert.ToBase64String( stream.GetBuffer() ) );
+					writer.Write( Convert.ToBase64String( stream.ToArray() ) );
 				}
 			}
 		}

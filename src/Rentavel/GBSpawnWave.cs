@@ -91,7 +91,7 @@ namespace Rentavel {
 			}
 			
 			// Delay at end if needed
-			if (EndDelay >= 0)
+			if (EndDelay > 0)
 				yield return new GBWaitForSeconds (EndDelay);
 			
 			// Finished

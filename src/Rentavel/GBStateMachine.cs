@@ -167,7 +167,8 @@ namespace Rentavel
 				NextState = next;
 				ActiveState.DoDisable();
 				ActiveState._ConfigureDisable();
-				ActiveState.Luggage = null;
+				// A state entered again keeps the luggage it was just given.
+				if( next != ActiveState ) ActiveState.Luggage = null;
 				
 				PrevState = ActiveState;
 				NextState = null;

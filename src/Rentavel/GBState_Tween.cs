@@ -60,7 +60,9 @@ namespace Rentavel
 			}
 			else
 			{
-				DoNextState();
+				// Not inside the machine's coroutine here, so the next state is pushed.
+				GBStartNextState next = (GBStartNextState)DoNextState();
+				Machine.PushState( next.StateName, next.Luggage );
 			}
 		}
 
@@ -68,7 +70,10 @@ namespace Rentavel
 		{
 			target.SetActive( false );
 
-			tweens[ tweens.Length - 1 ].Completed -= OnAnimComplete;
+			for (int i = 0; i < tweens.Length; i++)
+			{
+				tweens[i].Completed -= OnAnimComplete;
+			}
 		}
 		public override IEnumerator DoAction()
 		{

@@ -76,8 +76,9 @@ namespace Rentavel
 				{
 					// The middle form keeps the head and the tail of the original text. For
 					// example, with 10 characters left and "..." there are 7 available, giving 3
-					// from the start and 4 from the end.
-					if ( truncateMiddle && ( sourceText.Length >= ( symbol.Length + 2 )) )
+					// from the start and 4 from the end. With fewer than two left beside the
+					// symbol, the end form is used.
+					if ( truncateMiddle && ( truncatedText.Length >= ( symbol.Length + 2 )) )
 					{
 						int charsAvailable = truncatedText.Length - symbol.Length;
 						int halfCharsAvailable = charsAvailable / 2;

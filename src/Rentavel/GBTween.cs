@@ -442,7 +442,8 @@ namespace Rentavel
 							// the pause shows the final value.
 							tween(true);
 							yield return DoDelay(Settings.repeatDelay);
-							easeTime = duration - easeTime;
+							// The overshoot carries into the next pass.
+							easeTime = forward ? easeTime - duration : easeTime + duration;
 						}
 						break;
 						

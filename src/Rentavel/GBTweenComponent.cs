@@ -47,8 +47,8 @@ public class GBTweenComponent : GBMonoBehaviour, IGBCoroutineController
 		{
 			if( action[n] != null )
 			{
-				// Handlers are added on each Play and removed in OnDisable; playing twice while
-				// enabled adds a second handler per tween.
+				// Removed before it is added, so playing again while enabled keeps one handler.
+				action[n].Stopped -= OnCompleted;
 				action[n].Stopped += OnCompleted;
 				StartCoroutine( action[n] );
 			}

@@ -14,11 +14,11 @@ namespace Rentavel
 	public enum GBVector2FacingDirection
 	{
 		/// <summary>
-		/// Values step by 90: RIGHT 0, DOWN 90, LEFT 180, UP 270, so the list order differs from
-		/// the value order.
+		/// Values step by 90 counter-clockwise, with y up: RIGHT 0, UP 90, LEFT 180, DOWN 270, so
+		/// the list order differs from the value order.
 		/// </summary>
-		UP = 270,
-		DOWN = 90,
+		UP = 90,
+		DOWN = 270,
 		LEFT = 180,
 		RIGHT = 0,
 		Left = LEFT,

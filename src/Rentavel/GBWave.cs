@@ -66,9 +66,8 @@ namespace Rentavel {
 
 		// Stop the wave, kills all active enemies and effects, etc.
 		public virtual void Stop () {
-			// Runner is nulled after Stop, so Pause or Resume after Stop would fail on a null
-			// runner while HasStarted stays true.
-			if (HasStarted) {
+			// Runner is nulled after Stop, so Pause, Resume or Stop after Stop leave it alone.
+			if (Runner != null) {
 				Runner.Stop ();
 				Runner = null;
 			}
@@ -76,14 +75,14 @@ namespace Rentavel {
 
 		// Stops the wave, disables enemies, pauses effects, etc.
 		public virtual void Pause() {
-			if (HasStarted) {
+			if (Runner != null) {
 				Runner.Pause ();
 			}
 		}
 
 		// Continues the wave after a pause.
 		public virtual void Resume() {
-			if (HasStarted) {
+			if (Runner != null) {
 				Runner.Resume ();
 			}
 		}

@@ -96,9 +96,10 @@ namespace Rentavel
             int index;
             if (verticalScroll)
             {
-                // Example: itemDelta 100, fudge 0.5, swiping up, delta.y 30: (30+25)/100 rounds to
-                // 1 where 0.3 alone gives 0.
-                index = Mathf.RoundToInt((delta.y + ((swipeDir * (itemDelta * 0.5f)) * snapFudgeFactor)) / itemDelta);
+                // The sign is flipped because vertical items lie at positive y (see GetSnap).
+                // Example: itemDelta 100, fudge 0.5, swiping up, scrolled up 30: (30+25)/100
+                // rounds to 1 where 0.3 alone gives 0.
+                index = Mathf.RoundToInt((-delta.y + ((swipeDir * (itemDelta * 0.5f)) * snapFudgeFactor)) / itemDelta);
             }
             else
             {

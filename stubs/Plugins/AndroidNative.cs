@@ -316,6 +316,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public static Action<GP_GamesResult> ActionSoreSubmited = delegate { };
 	public static Action<GooglePlayResult> ActionScoreRequestReceived = delegate { };
 	public static Action<GooglePlayResult> ActionFriendsListLoaded = delegate { };
+	public static Action<GP_GamesResult> ActionAchievementUpdated = delegate { };
 
 	/// <summary>The boards by id, kept for the run, as the service keeps them.</summary>
 	public static readonly Dictionary<string, GPLeaderBoard> Boards = new Dictionary<string, GPLeaderBoard>();
@@ -372,7 +373,14 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 		});
 	}
 
-	public void IncrementAchievementById(string id, int steps) { Debug.Log("[PlayGames] achievement " + id + " +" + steps); }
+	public void IncrementAchievementById(string id, int steps)
+	{
+		Later(() =>
+		{
+			Debug.Log("[PlayGames] achievement " + id + " +" + steps);
+			ActionAchievementUpdated(Result<GP_GamesResult>());
+		});
+	}
 
 	public void LoadPlayerCenteredScores(string id, GPBoardTimeSpan span, GPCollectionType collection, int maxResults)
 	{

@@ -87,5 +87,47 @@ namespace Game.Tests
 			}
 			Assert.InRange(chaseAt, 7, 9);
 		}
+
+		[Fact]
+		public void WavesWhosePoolsAreSpentSpawnWhatTheyCanAndGoOn()
+		{
+			Host.Build(() => { Game = CliffScene.Build(); MetaScene.Build(); });
+			Host.Frame(Step);
+			PBCliffGameLogic.Instance.StartGame();
+			PBMetaGameLogic.Instance.ResetMetaLogic(1);
+			// The one rock and the one single coin are out, and neither pool may grow.
+			Game.Enemies.Boulders.MaxCapacity = 1;
+			Game.Enemies.Boulders.CheckoutPooledItem();
+			Game.Enemies.CoinSingles.MaxCapacity = 1;
+			Game.Enemies.CoinSingles.CheckoutPooledItem();
+
+			GBCoroutine comets = new PBCliffRockGenerator(Game).CreateComets(true).Start();
+			GBCoroutine slalom = new PBCliffLedgeGenerator(Game).CreateSlalom().Start();
+			Run(5f);
+			Assert.False(comets.Finished());
+			Assert.False(slalom.Finished());
+			NoErrors();
+		}
+
+		[Fact]
+		public void ASeekingGullTurnsTowardWestlyOnceItsDelayIsOver()
+		{
+			Host.Build(() => { Game = CliffScene.Build(); MetaScene.Build(); });
+			Host.Frame(Step);
+			PBCliffGameLogic.Instance.StartGame();
+			PBCliffSeagull gull = Game.Enemies.Seagulls.CheckoutPooledItem();
+			GBSpawnPoint point = Obj<GBSpawnPoint>("Right", null, 200f, 100f);
+			gull.ActivateSpawn(point, 100f, false, 0f, new PBCliffSeagullGenerator(Game).NextWave());
+			// A turn of half a second that starts after one second.
+			gull.SetSeeking(new GBRange(0.5f, 0.5f), new GBRange(0f), new GBRange(1f, 1f), new GBRange(5f, 5f), new GBRange(0f), new GBRange(10f, 10f));
+			Run(0.9f);
+			Assert.Equal(0f, gull.transform.rotation.eulerAngles.z, 1);
+			Run(0.7f);
+			// Flying left, its nose (local -x) now points at Westly below and to the left.
+			Vector3 nose = gull.transform.rotation * Vector3.left;
+			Vector3 toWestly = (Game.Westly.transform.position - gull.transform.position).normalized;
+			Assert.True(Vector3.Dot(nose, toWestly) > 0.95f, "nose " + nose + ", Westly " + toWestly);
+			NoErrors();
+		}
 	}
 }

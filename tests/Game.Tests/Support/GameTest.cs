@@ -77,6 +77,7 @@ namespace Game.Tests
 			GooglePlayManager.ActionSoreSubmited = delegate { };
 			GooglePlayManager.ActionScoreRequestReceived = delegate { };
 			GooglePlayManager.ActionFriendsListLoaded = delegate { };
+			GooglePlayManager.ActionAchievementUpdated = delegate { };
 			GooglePlayManager.Boards.Clear();
 			AndroidMessage.Open.Clear();
 			GA.Events.Clear();
