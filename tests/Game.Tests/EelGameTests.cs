@@ -112,6 +112,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHomingEelTurnsToFaceButtercupOnceItsDelayIsOver()
+		{
+			Host.Build(() => Game = EelScene.Build());
+			Host.Frame(Step);
+			PBEelGameLogic.Instance.InitializeEelLogic();
+			PBMetaGameLogic.Instance.ResetMetaLogic(1);
+			Game.Buttercup.ResetLogic();
+			// Set off 60 degrees wide of her, to turn in over one second after a delay of a second and a half.
+			PBEelAttackSettings settings = new PBEelAttackSettings { Enemies = Game.Grunts, PreAttackSwimSpeed = new GBRange(20f, 20f), AttackSwimSpeed = new GBRange(20f, 20f), LaunchDelay = new GBRange(9f, 9f) }
+				.CountAttack(1).Timed(9f).Rotation(new GBRange(60f, 60f), new GBRange(1f, 1f), new GBRange(1.5f, 1.5f));
+			settings.SpawnPoints.Add(Game.SpawnPointsCircle15);
+			new PBEelWave(settings, Game).Start();
+			Run(1.4f);
+			PBEelEnemy eel = Object.FindObjectsOfType<PBEelEnemy>().Single();
+			Assert.True(Heading(eel) < 0.9f, "facing " + Heading(eel));
+			Run(1.3f);
+			Assert.True(Heading(eel) > 0.99f, "facing " + Heading(eel));
+		}
+
+		/// <summary>How squarely the eel swims (along its local down) at Buttercup: 1 is straight at her.</summary>
+		private float Heading(PBEelEnemy eel)
+		{
+			Vector3 toButtercup = (Game.Buttercup.transform.position - eel.transform.position).normalized;
+			return Vector3.Dot(eel.transform.rotation * Vector3.down, toButtercup);
+		}
+
+		[Fact]
 		public void EveryFifthRoundIsABossRoundAndOnlyQuickMissesCount()
 		{
 			Host.Build(() => Game = EelScene.Build());

@@ -21,6 +21,8 @@ namespace Game.Tests
 			TapScreen();
 			RunUntil(() => Gui.Hud.root.activeInHierarchy && PBMetaGameLogic.Instance.AutoPauseEnabled, 5f, "play");
 			Assert.Equal(1, PBSaveData.Instance.SteelGame.PlayCount.Value);
+			// The one heart shows in the first slot.
+			Assert.Equal(new[] { true, false }, new[] { Gui.Hud.hearts[0].activeSelf, Gui.Hud.hearts[1].activeSelf });
 
 			// Nobody swipes: the first sword falls back down and takes the only heart.
 			RunUntil(() => Gui.MiracleDialog.gameObject.activeInHierarchy, 15f, "the miracle pill offer");
@@ -55,11 +57,15 @@ namespace Game.Tests
 			Host.SetKey(KeyCode.Escape, false);
 			Assert.True(Game.Machine.Paused());
 			Run(0.5f);
-			Resume();
 
+			// Resumed, and sent to the background while the dialog is still leaving: it comes back.
+			Tap(Gui.PauseDialog.resumeButton.gameObject);
+			RunUntil(() => !Game.Machine.Paused(), 2f, "the game to resume");
+			Assert.True(Gui.PauseDialog.AnimatingOff);
 			Host.ApplicationPause(true);
 			Assert.True(Game.Machine.Paused());
 			Run(0.5f);
+			Assert.True(Gui.PauseDialog.gameObject.activeInHierarchy);
 
 			Tap(Gui.PauseDialog.menuButton.gameObject);
 			RunUntil(() => Application.loadedLevelName == "MainMenu", 3f, "the main menu");

@@ -53,6 +53,11 @@ namespace Game.Tests
 			Run(1f);
 			Assert.Equal(2, done.Count);
 			Assert.Equal(2f, group.targets[1].transform.localScale.x);
+
+			// Played again while enabled: each tween still reports once.
+			group.Play();
+			Run(2f);
+			Assert.Equal(4, done.Count);
 		}
 
 		[Fact]
@@ -110,8 +115,15 @@ namespace Game.Tests
 			private readonly string name;
 			private readonly string next;
 			public int Steps;
+			public object Arrived;
 
 			public CountingState(string name, string next) { this.name = name; this.next = next; }
+
+			public override GBStartNextState DoEnable()
+			{
+				Arrived = Luggage;
+				return null;
+			}
 
 			public override IEnumerator DoAction()
 			{
@@ -150,6 +162,11 @@ namespace Game.Tests
 			machine.PushState("First");
 			Run(0.2f);
 			Assert.Equal("First", machine.ActiveStateName());
+
+			// The active state entered again keeps the luggage it is given.
+			machine.PushState("First", "again");
+			Run(0.2f);
+			Assert.Equal("again", first.Arrived);
 		}
 		#endregion
 
@@ -242,6 +259,27 @@ namespace Game.Tests
 			Assert.Equal(2, b.Spawned);
 			Assert.True(round.IsFinished);
 			Assert.Equal(0, round.ActiveSpawnCount);
+
+			// Once stopped, a round may be paused, resumed and stopped again.
+			round.Stop();
+			round.Pause();
+			round.Resume();
+			round.Stop();
+		}
+
+		[Fact]
+		public void ALineShorterThanItsSegmentGivesOnePointAtItsBegin()
+		{
+			GBRangedSpawnPointPool line = Built(() =>
+			{
+				GBRangedSpawnPointPool l = Obj<GBRangedSpawnPointPool>("Line");
+				l.Begin = Obj("Begin", l.gameObject, -50f, 10f).transform;
+				l.End = Obj("End", l.gameObject, 50f, 10f).transform;
+				return l;
+			});
+			line.SetSegmentLength(500f);
+			Assert.Equal(1, line.Count);
+			Assert.Equal(new Vector3(-50f, 10f, 0f), line.GetNextPoint().transform.position);
 		}
 		#endregion
 
@@ -294,6 +332,11 @@ namespace Game.Tests
 			GBAudioManager.Instance.MusicVolume = 2f;
 			Assert.Equal(1f, music.source.volume);
 			Assert.True(music.source.isPlaying);
+			// Disabled and enabled again, it still follows the volume.
+			music.gameObject.SetActive(false);
+			music.gameObject.SetActive(true);
+			GBAudioManager.Instance.MusicVolume = 0f;
+			Assert.False(music.source.isPlaying);
 
 			GBAudioClip clip = new GBAudioClip(Clip("ding", 1f), music.gameObject);
 			clip.Play();
@@ -303,6 +346,34 @@ namespace Game.Tests
 			Run(1.2f);
 			clip.Play();
 			Assert.True(clip.IsPlaying());
+		}
+
+		[Fact]
+		public void AParticleBurstPlaysNoMoreThanItsMostSoundsAFrame()
+		{
+			GBParticleSoundPlayer player = Built(() =>
+			{
+				ParticleSystem burst = Obj<ParticleSystem>("Burst");
+				burst.emissionRate = 3000f;
+				GBParticleSoundPlayer p = burst.gameObject.AddComponent<GBParticleSoundPlayer>();
+				p.Type = GBParticleSoundPlayerType.Birth;
+				p.Sounds = new[] { Clip("pop") };
+				return p;
+			});
+			Host.Frame(Step);
+			Host.Frame(Step);
+			Assert.True(player.particleSystem.particleCount > 50);
+			Assert.Equal(player.MaxPerUpdate, UnityEngine.Object.FindObjectsOfType<AudioSource>().Length);
+		}
+
+		[Fact]
+		public void TheActivityIndicatorShownTwiceGivesBackTheTimeScaleItFound()
+		{
+			GBNativeActivityIndicator.ShowActivityIndicator();
+			GBNativeActivityIndicator.ShowActivityIndicator();
+			Assert.Equal(0f, Time.timeScale);
+			GBNativeActivityIndicator.HideActivityIndicator();
+			Assert.Equal(1f, Time.timeScale);
 		}
 		#endregion
 
@@ -336,6 +407,11 @@ namespace Game.Tests
 			GBFile<string> textBack = new GBFile<string>("note.txt", GBFileLocation.TempData);
 			Assert.True(textBack.Load());
 			Assert.Equal("hello", textBack.data);
+
+			// A file of any object is read as its raw bytes.
+			GBFile<object> raw = new GBFile<object>("note.txt", GBFileLocation.TempData);
+			Assert.True(raw.Load());
+			Assert.Equal(System.Text.Encoding.UTF8.GetBytes("hello"), raw.data);
 		}
 
 		[Fact]
@@ -371,6 +447,15 @@ namespace Game.Tests
 			Texture2D cached = null;
 			GBImageLoader.Instance.LoadImage("file://" + png, (t, url, e) => cached = t);
 			Assert.Same(image, cached);
+
+			// A player's photo, let go, is loaded again from its new address when asked for.
+			GBDevicePlayer inigo = new GBDevicePlayer("Inigo");
+			GBPlayerImageCache.Instance.AddToCache(inigo, new Texture2D(8, 8));
+			GBPlayerImageCache.Instance.DisposeImage(inigo);
+			File.Copy(png, png + ".new.png");
+			GBPlayerUtilities.LoadPlayerPhotoFromURL("file://" + png + ".new.png", inigo, null);
+			Run(0.2f);
+			Assert.Equal(64, GBPlayerImageCache.Instance.GetImage(inigo).width);
 		}
 
 		[Fact]
@@ -501,6 +586,69 @@ namespace Game.Tests
 			GBTextureCache cache = UnityEngine.Object.FindObjectOfType<GBTextureCache>();
 			Assert.Equal(GBTextureCache.DefaultGameObjectName, cache.name);
 			Assert.Same(cache.GetTexture(selector.EditorSpriteData.GetTextureCacheKey(scale)).texture, selector.GetComponent<SpriteRenderer>().sprite.texture);
+		}
+
+		[Fact]
+		public void AChildIsFoundByNameAtAnyDepthAndAMeshIsBoundedWhereItStands()
+		{
+			GameObject root = null, hat = null, board = null;
+			Host.Build(() =>
+			{
+				root = Obj("Westley");
+				hat = Obj("Hat", Obj("Head", root));
+				board = Obj("Board", null, 100f, 50f);
+				board.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(20f, 10f, 0f)) };
+				board.AddComponent<MeshRenderer>();
+			});
+			Assert.Same(hat, root.FindChild("Head/Hat"));
+			Assert.Same(hat, root.FindChild("Hat"));
+			Assert.Throws<Exception>(() => root.FindChild("Sword"));
+			Assert.Equal(new Vector3(100f, 50f, 0f), board.GetBounds().center);
+		}
+
+		[Fact]
+		public void AnObjectTooBigForTheScreenShrinksUntilBothSidesFit()
+		{
+			// The screen is 320 x 480 units; the board overflows 80 across (a fifth) and 100 down (a sixth).
+			GBGameObjectResizer board = Built(() =>
+			{
+				Camera().gameObject.AddComponent<GBAspectSelector>();
+				GBGameObjectResizer r = Obj<GBGameObjectResizer>("Board");
+				r.gameObject.AddComponent<SpriteRenderer>().sprite = SteelScene.Blank(400, 580);
+				return r;
+			});
+			Host.Frame(Step);
+			Assert.Equal(0.8f, board.transform.localScale.x, 3);
+		}
+
+		[Fact]
+		public void AVerticalListSnapsToTheItemItWasScrolledTo()
+		{
+			GuiSlideable list = Built(() =>
+			{
+				GuiSlideable l = Obj<GuiSlideable>("Awards");
+				l.interfaceGui = Obj("Strip", l.gameObject).transform;
+				l.guiStart = Obj("Start", l.gameObject).transform;
+				l.guiEnd = Obj("End", l.gameObject, 0f, -400f).transform;
+				l.hasSnap = true;
+				return l;
+			});
+			Host.Frame(Step);
+			list.interfaceGui.localPosition = new Vector3(0f, 130f, 0f);
+			Assert.Equal(1, list.GetSelectedIndex());
+			Run(2f);
+			Assert.Equal(100f, list.interfaceGui.localPosition.y, 0);
+		}
+
+		[Fact]
+		public void AnOverlongLabelIsCutInTheMiddleOrDownToTheSymbol()
+		{
+			// Each character is 1.8 units wide.
+			TMPro.TextMeshPro label = Built(() => Text("Name", null));
+			label.SetTextAndTruncate("Westley", 9f);
+			Assert.Equal("W...y", label.text);
+			label.SetTextAndTruncate("Westley", 3f);
+			Assert.Equal("...", label.text);
 		}
 
 		[Fact]

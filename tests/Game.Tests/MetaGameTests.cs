@@ -107,6 +107,11 @@ namespace Game.Tests
 			GBGameServices.Instance.Authenticate(true, false);
 			Run(0.5f);
 			Assert.True(GBGameServices.Instance.IsAuthenticated);
+			bool awarded = false;
+			GBGameServices.Instance.ReportAchievementFinished += e => awarded = e == null;
+			GBGameServices.Instance.ReportAchievement("award-1", 1, 100.0);
+			Run(0.2f);
+			Assert.True(awarded);
 
 			StartPlaying();
 			PBMetaGameLogic.Instance.AddToBaseScore(1500);

@@ -51,6 +51,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHeldSwipeDodgesOnce()
+		{
+			StartPlaying();
+			RunUntil(() => Game.Westley.IsIdle() && Game.Fezzik.IsStartingPunch(), 20f, "a punch");
+			float away = Game.Fezzik.IsStartingPunchWithLeft() ? 60f : -60f;
+			Host.SetMouse(320f, 480f, true);
+			Host.Frame(Step);
+			Host.SetMouse(320f + away, 480f, true);
+			// The finger stays down for a second, past the dodge and Fezzik's missed punch.
+			int actions = 0;
+			bool idle = true;
+			for (float t = 0f; t < 1f; t += Step)
+			{
+				Host.Frame(Step);
+				if (idle && !Game.Westley.IsIdle()) actions++;
+				idle = Game.Westley.IsIdle();
+			}
+			Host.SetMouse(320f + away, 480f, false);
+			Assert.Equal(1, actions);
+			NoErrors();
+		}
+
+		[Fact]
 		public void AnUndodgedPunchEndsTheGame()
 		{
 			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
@@ -108,6 +131,34 @@ namespace Game.Tests
 			logic.StartNextRound(Game);
 			logic.HurtFezzik();
 			Assert.Equal(PBStrengthGameLogic.FEZZIK_MAX_HP - 1, logic.FezzikHealth);
+		}
+
+		/// <summary>The actions up to and including each opening, one list a sequence.</summary>
+		private static List<List<PBStrengthFezzikAction>> Sequences(PBStrengthFezzikAIData ai, int count)
+		{
+			List<List<PBStrengthFezzikAction>> all = new List<List<PBStrengthFezzikAction>>();
+			for (int i = 0; i < count; i++)
+			{
+				List<PBStrengthFezzikAction> one = new List<PBStrengthFezzikAction>();
+				do one.Add(ai.PopNextAction()); while (one[one.Count - 1] != PBStrengthFezzikAction.Give_Opening);
+				all.Add(one);
+			}
+			return all;
+		}
+
+		[Fact]
+		public void EachSequenceDrawsItsAttackRageAndPunchCountsOnce()
+		{
+			// Attacks: 1 or 4 before each opening, never a number between.
+			PBStrengthFezzikAIData attacks = new PBStrengthFezzikAIData { AttacksBeforeGivingOpening = new GBIntSet(1, 4), RagesBeforeGivingOpening = new GBIntSet(0) };
+			Assert.All(Sequences(attacks, 6), s => Assert.Contains(s.Count - 1, new[] { 1, 4 }));
+
+			// Rages: 1 or 3, each a punch and then one draw of 0 to 3 more punches, each as likely.
+			PBStrengthFezzikAIData rages = new PBStrengthFezzikAIData { AttacksBeforeGivingOpening = new GBIntSet(0), RagesBeforeGivingOpening = new GBIntSet(1, 3), RagePunchCount = new GBRange(1f, 5f) };
+			List<List<PBStrengthFezzikAction>> sequences = Sequences(rages, 200);
+			Assert.All(sequences, s => Assert.Contains(s.Count(a => a == PBStrengthFezzikAction.Single_Punch), new[] { 1, 3 }));
+			List<int> single = sequences.Where(s => s.Count(a => a == PBStrengthFezzikAction.Single_Punch) == 1).Select(s => s.Count - 2).ToList();
+			Assert.InRange(single.Count(n => n == 3), single.Count / 4 - 15, single.Count / 4 + 15);
 		}
 	}
 }
