@@ -100,7 +100,8 @@ namespace DorriNix
 			}
 
 			// Spawn points right of x 0 fly left. Birds flying right are mirrored by negating
-			// scale x, so a pooled bird reused for the other direction would need that undone.
+			// scale x; a pooled bird starts from its original scale, which the base ActivateSpawn
+			// puts back.
 			FlyLeft = point.transform.position.x > 0;
 			Velocity = new Vector2 (speed, 0);
 

@@ -118,8 +118,8 @@ namespace Rentavel
 					node = next;
 				}
 				
-				// The group finishes once no child is still Running, and an empty group finishes
-				// on its first step.
+				// The group finishes once no child is still running or paused, and an empty group
+				// finishes on its first step.
 				if (_runners.Count == 0)
 				{
 					// Stop this action and don't wait

@@ -74,9 +74,8 @@ namespace Rentavel
 				// request.  Looking at the source for WWW.Dispose(), though, it does cancel the request, so there's
 				// that, that we can do.
 				www.Dispose();
-				// The key stays with a null value. Because p_LoadImageFromUrl tests ContainsKey,
-				// later loads of this url start no new request.
-				Requests[url] = null;
+				// The key goes, so a later load of this url starts a new request.
+				Requests.Remove(url);
 				return true;
 			}
 			
@@ -89,7 +88,7 @@ namespace Rentavel
 		/// </summary>
 		public void CancelAllImageLoads()
 		{
-			// Keys are copied first because CancelImageLoad assigns into Requests, which would
+			// Keys are copied first because CancelImageLoad removes from Requests, which would
 			// break a live enumeration.
 			List<string> keys = new List<string>(Requests.Keys);
 			
