@@ -123,8 +123,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { PBStrengthAwardType.Coins, PBStrengthAwardType.Heart }, prizes.Skip(5).Select(p => p.Type));
 
 			PBStrengthFezzikAIData ai = logic.GetFezzikAIData();
-			List<PBStrengthFezzikAction> actions = new List<PBStrengthFezzikAction>();
-			do actions.Add(ai.PopNextAction()); while (actions[actions.Count - 1] != PBStrengthFezzikAction.Give_Opening);
+			List<PBStrengthFezzikAction> actions = Sequences(ai, 1)[0];
 			Assert.InRange(actions.Count - 1, 2, 3);
 			Assert.All(actions.Take(actions.Count - 1), a => Assert.Equal(PBStrengthFezzikAction.Single_Punch, a));
 
