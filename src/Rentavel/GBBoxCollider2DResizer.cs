@@ -65,24 +65,24 @@ public class GBBoxCollider2DResizer : GBMonoBehaviour {
 				// 0.8, so it ends 16 wide.
 				float widthDifference = extents.size.x - screenExtents.size.x;
 				float heightDifference = extents.size.y - screenExtents.size.y;
-				float diffrence;
-				float todo;
+				float difference;
+				float currentSize;
 				
 				if (resizeToScreenByWidth && resizeToScreenByHeight) {
-					diffrence = widthDifference > heightDifference ? widthDifference : heightDifference;
-					todo      = widthDifference > heightDifference ? extents.size.x : extents.size.y;
+					difference = widthDifference > heightDifference ? widthDifference : heightDifference;
+					currentSize = widthDifference > heightDifference ? extents.size.x : extents.size.y;
 				}
 				else if (resizeToScreenByWidth) {
-					diffrence = widthDifference;
-					todo = extents.size.x;
+					difference = widthDifference;
+					currentSize = extents.size.x;
 				}
 				else {
-					diffrence = heightDifference;
-					todo = extents.size.y;
+					difference = heightDifference;
+					currentSize = extents.size.y;
 				}
 								
-				if (!Mathf.Approximately(diffrence, 0) && diffrence > 0) {
-					float multiplyFactor = (todo - diffrence) / todo;
+				if (!Mathf.Approximately(difference, 0) && difference > 0) {
+					float multiplyFactor = (currentSize - difference) / currentSize;
 					collider.size *= multiplyFactor;
 				}
 			}

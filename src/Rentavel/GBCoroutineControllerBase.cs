@@ -195,7 +195,7 @@ namespace Rentavel
 			for (int i = 0; i < _customProcessors.Count; i++)
 			{
 				object output;
-				if (_customProcessors[i]((object)instruction, coroutine, out output))
+				if (_customProcessors[i](instruction, coroutine, out output))
 				{
 					return output;
 				}

@@ -85,8 +85,8 @@ namespace Rentavel
 		/// </summary>
 		protected int SortByScore(IGBLeaderboardScore a, IGBLeaderboardScore b)
 		{
-			const int FOO_BIGGER = 1;
-			const int FOO_SMALLER = -1;
+			const int B_FIRST = 1;
+			const int A_FIRST = -1;
 			
 			// if we get NULL, bail with the order
 			if(null == a && null == b)
@@ -96,12 +96,12 @@ namespace Rentavel
 			
 			if(null == a)
 			{
-				return FOO_BIGGER;
+				return B_FIRST;
 			}
 			
 			if(null == b)
 			{
-				return FOO_SMALLER;
+				return A_FIRST;
 			}
 			
 			// Compared rather than subtracted, so a long difference cannot wrap.
@@ -119,11 +119,11 @@ namespace Rentavel
 				}
 				else if(a.Player.IsLocalPlayer)
 				{
-					ret = FOO_SMALLER;
+					ret = A_FIRST;
 				}
 				else if(b.Player.IsLocalPlayer)
 				{
-					ret = FOO_BIGGER;
+					ret = B_FIRST;
 				}
 			}
 			

@@ -75,7 +75,7 @@ namespace Rentavel
 		{
 			// My concern here is to fail as silently as possible to minimize noise.
 			// Can be an argument parameter if it's a problem in the real world
-			DistributeLoadFriendsEvent(null, new GBGameServicesError("Loading friends is not supported by device players.", 5, "Rentavel"));
+			DistributeLoadFriendsEvent(null, new GBGameServicesError("Loading friends is not supported by device players.", GBGameServicesError.LOAD_FRIENDS_FOR_PLAYER_NOT_SUPPORTED, "Rentavel"));
 		}
 
 		/// <summary>

@@ -453,7 +453,7 @@ namespace Rentavel
 		/// <param name="active">If set to true active.</param>
 		/// <param name="allowDisableAncestors">If set to true allow disable ancestors.</param>
 		/// <param name="forceActive">If set to true force active.</param>
-		static void p_SetActive(this GameObject value, bool active, GBActiveScopeFlags scope, bool forceActive = false, bool allowDisableaAncestors = false) 
+		static void p_SetActive(this GameObject value, bool active, GBActiveScopeFlags scope, bool forceActive = false, bool allowDisableAncestors = false) 
 		{
 			if (null == value) 
 			{
@@ -470,7 +470,7 @@ namespace Rentavel
 
 
 			// Disable Ancestors only if requested
-			if (includeAncestors && ( active || allowDisableaAncestors ))
+			if (includeAncestors && ( active || allowDisableAncestors ))
 			{
 				for (GameObject parent = value.GetParent(); null != parent; parent = parent.GetParent())
 				{

@@ -30,7 +30,7 @@ namespace Rentavel
         /// <param name="code">Code.  This value will be the same between all Game Services.</param>
         /// <param name="domain">Domain.  This is a string representation of the Game Services.</param>
         /// <param name="nativeCode">Native code.  This is the Game Services error code.</param>
-        public GBGameServicesError(string message, int code = UNKNOWN_ERROR, string domain = "Rentavel", int nativeCode = -1) : base(message)
+        public GBGameServicesError(string message, int code = UNKNOWN_ERROR, string domain = "Rentavel", int nativeCode = UNKNOWN_ERROR) : base(message)
         {
             this.Code = code;
             this.Domain = domain;

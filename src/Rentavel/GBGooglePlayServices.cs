@@ -201,7 +201,7 @@ namespace Rentavel
                 GooglePlayManager.ActionScoreRequestReceived -= googleCallback;
                 if (response.isFailure)
                 {
-                    this.OnLoadScoresFinished(null, new GBGameServicesError("Load leaderboard scores error: " + response.message + "; " + (response.response).ToString(), GBGameServicesError.LOAD_LEADERBOARD_SCORES_ERROR, domain: GOOGLE_ERROR_DOMAIN, nativeCode: (int)response.response));
+                    this.OnLoadScoresFinished(null, new GBGameServicesError("Load leaderboard scores error: " + response.message + "; " + response.response.ToString(), GBGameServicesError.LOAD_LEADERBOARD_SCORES_ERROR, domain: GOOGLE_ERROR_DOMAIN, nativeCode: (int)response.response));
                 }
                 else
                 {

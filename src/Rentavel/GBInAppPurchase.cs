@@ -67,7 +67,7 @@ namespace Rentavel
 				if (null != callback)
 				{
 					GBInAppPurchaseError error = new GBInAppPurchaseError("GBInAppPurchase Initialization Failed=Initialization already " +
-					                                                      "in progress.", 1, "Rentavel", -1);
+					                                                      "in progress.", GBInAppPurchaseError.INITIALIZATION_ALREADY_IN_PROGRESS, "Rentavel", GBInAppPurchaseError.UNKNOWN_ERROR);
 					callback(error);
 				}
 				

@@ -75,7 +75,7 @@ namespace Rentavel
 
 			if(debug_LoadScoreError)
 			{
-				OnLoadScoresFinished(null, new GBGameServicesError("LoadScores not enabled for Test Services.", -1, "Rentavel"));
+				OnLoadScoresFinished(null, new GBGameServicesError("LoadScores not enabled for Test Services.", GBGameServicesError.UNKNOWN_ERROR, "Rentavel"));
 			}
 			else
 			{

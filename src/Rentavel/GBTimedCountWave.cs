@@ -48,9 +48,7 @@ namespace Rentavel {
 					RemainingSpawn > 0;
 			
 			// Only valid to create new spawns when under duration and enemy count
-			bool rtn = timeOK && spawnLeft;
-			
-			return rtn;
+			return timeOK && spawnLeft;
 		}
 	}
 }

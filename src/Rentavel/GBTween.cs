@@ -682,13 +682,13 @@ namespace Rentavel
 		/// instances are never run themselves.
 		/// </summary>
 		public GBCoroutine CreateTween(string tag) {
-			List<GBCoroutine> mightyVoice = Tweens.Get( tag, null );
+			List<GBCoroutine> templates = Tweens.Get( tag, null );
 			// A single entry is returned unwrapped. Several are wrapped in a new group.
-			if(mightyVoice.Count == 1) return GBTween.CloneTween( mightyVoice[0] );
+			if(templates.Count == 1) return GBTween.CloneTween( templates[0] );
 			GBCoroutineGroup ngr = new GBCoroutineGroup();
-			int Length = mightyVoice.Count;
+			int Length = templates.Count;
 			for(int i = 0; i < Length; ++i) {
-				ngr.Add( GBTween.CloneTween( mightyVoice[i] ) );
+				ngr.Add( GBTween.CloneTween( templates[i] ) );
 			}
 			return ngr;
 		}
@@ -721,7 +721,7 @@ namespace Rentavel
 		public int				skipFrames		= 0;	// Number of initial frames to skip
 		public float			startOffset		= 0;	// Time elapsed since start of animation before play begins
 		public float			startDelay		= 0;	// Delay before playing after start of script
-		public int				repeatCount		= -1;	// -1 = Infinite
+		public int				repeatCount		= INFINITE_REPEATS;
 		public float			repeatDelay		= 0;
 		public float			holdDelay		= 0;
 		public float			endDelay		= 0;

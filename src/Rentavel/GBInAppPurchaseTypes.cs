@@ -98,7 +98,6 @@ namespace Rentavel
 		public GBRestoredProduct(string productID, int quantity)
 		{
 			_productID = productID;
-			_productID = productID;
 			_quantity = quantity;
 		}
 
