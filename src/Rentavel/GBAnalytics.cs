@@ -16,7 +16,7 @@ namespace Rentavel
 
 		private static object syncRoot = new UnityEngine.Object();
 
-		public static string GetCurrentDefalutArea()
+		public static string GetCurrentDefaultArea()
 		{
 			return Application.loadedLevelName;
 		}
@@ -31,7 +31,7 @@ namespace Rentavel
 			// Null or empty falls back to the name of the currently loaded scene.
 			if (string.IsNullOrEmpty(area))
 			{
-				area = GetCurrentDefalutArea();
+				area = GetCurrentDefaultArea();
 			}
 
 			// The custom area is set before every event, so each event carries the area passed to

@@ -72,7 +72,7 @@ public class GBButton : GBMonoBehaviour {
 		if (SendTelemetry == true) {
 			runtimeArea = TelemtryArea;
 			if (string.IsNullOrEmpty(runtimeArea)) {
-				runtimeArea = GBAnalytics.GetCurrentDefalutArea();
+				runtimeArea = GBAnalytics.GetCurrentDefaultArea();
 			}
 		}
 	}

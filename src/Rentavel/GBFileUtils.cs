@@ -221,14 +221,14 @@ namespace Rentavel
 		{
 			// Counts separators at the join: none adds one, two drops one; "a/" + "/b" gives
 			// "a/b".
-			int weirdCase = folderPath.EndsWith(PATH_SEP)   ? 1 : 0;
-			weirdCase    += name.StartsWith(PATH_SEP)       ? 1 : 0;
+			int separatorCount = folderPath.EndsWith(PATH_SEP)   ? 1 : 0;
+			separatorCount    += name.StartsWith(PATH_SEP)       ? 1 : 0;
 			
-			if( weirdCase == 0 ) {
+			if( separatorCount == 0 ) {
 				return folderPath + PATH_SEP + name;
-			} else if( weirdCase == 1 ) {
+			} else if( separatorCount == 1 ) {
 				return folderPath + name;
-			} else { // weirdCase == 2 
+			} else { // separatorCount == 2 
 				return folderPath + name.Substring(1);
 			}
 		}

@@ -10,7 +10,7 @@ namespace Rentavel
 	[System.Serializable]
 	public class GBStateMachine : GBCoroutine
 	{
-		#region Contructor
+		#region Constructor
 		public GBStateMachine( IGBCoroutineController controller ) : base()
 		{
 			this.Initialize( controller );
