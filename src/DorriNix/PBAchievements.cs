@@ -528,7 +528,7 @@ namespace DorriNix
 				{
 					// The play count comes from the current game's save data, so a current game
 					// must exist whenever a game award unlocks.
-					GBAnalytics.Instance.TrackDesignEvent("Award", Key, null, (float)PBSaveData.Instance.GetCurrentGame().PlayCount.Value);
+					GBAnalytics.Instance.TrackDesignEvent("Award", Key, null, PBSaveData.Instance.GetCurrentGame().PlayCount.Value);
 				}
 				else
 				{

@@ -14,7 +14,7 @@ namespace DorriNix
 		private const float GRAVITY = -480;
 		public GBRange StartSpeed { get; set; }
         public GBRange RotationSpeed { get; set; }
-        public GBRange InitialStubleDelay { get; set; }
+        public GBRange InitialStumbleDelay { get; set; }
         public GBRange StumbleDelay{ get; set; }
         public GBRange BounceMag { get; set; }
         public GBRange BounceDir { get; set; }
@@ -34,8 +34,8 @@ namespace DorriNix
 			base.ActivateSpawn( point, wave );
 			Velocity = new Vector2( 0, -StartSpeed.Random() );
 			// Falls back to 0.1 to 0.2 s when no initial stumble delay is set.
-			if( InitialStubleDelay.IsEmpty() ) InitialStubleDelay = new GBRange( 0.1f, 0.2f );
-            NextStumble = InitialStubleDelay.Random();
+			if( InitialStumbleDelay.IsEmpty() ) InitialStumbleDelay = new GBRange( 0.1f, 0.2f );
+            NextStumble = InitialStumbleDelay.Random();
             SetRandomRotation();
 			CometTrail.ClearSystem( true );
 			CometTrail .Emit = false;	

@@ -625,10 +625,10 @@ namespace DorriNix {
 				float launchDelay = SHORT_WAVE_TIME;
 				// Spreads the gulls evenly over SHORT_WAVE_TIME. Example: 5 gulls give a fixed 1
 				// second between launches, and 1 gull gives 5 seconds.
-				float deocrateDelay = launchDelay / thisGullCount;
+				float delayBetweenLaunches = launchDelay / thisGullCount;
 
 				PBCliffSeagullWaveSingles wave = new PBCliffSeagullWaveSingles(name, generator,
-				                         PBCliffGameLogic.Instance.WaveTime, new GBRange(deocrateDelay), generator.Controller);
+				                         PBCliffGameLogic.Instance.WaveTime, new GBRange(delayBetweenLaunches), generator.Controller);
 			
 				wave.MaxSpawnCount = thisGullCount;
 				wave.Speed = new GBRange(90, 110);

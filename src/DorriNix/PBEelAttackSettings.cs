@@ -64,7 +64,7 @@ namespace DorriNix
         public bool             WarpMovingHorizontal    = false;
         public float            PassesToButtercup       = 0;
         public float            WarpOffset              = 0;
-        public bool             WarpRenterOppositeSide  = false;
+        public bool             WarpReenterOppositeSide  = false;
 
 
         public List<GBSpawnPointPool>
@@ -220,9 +220,9 @@ namespace DorriNix
             return value;
         }
 
-        public static PBEelAttackSettings SuperSoldier(this PBEelAttackSettings value, GBRange recupeTime)
+        public static PBEelAttackSettings SuperSoldier(this PBEelAttackSettings value, GBRange recuperateTime)
         {
-            value.recuperateTime = recupeTime;
+            value.recuperateTime = recuperateTime;
             return value;
         }
 
@@ -282,7 +282,7 @@ namespace DorriNix
             value.Warps = true;
             value.PassesToButtercup = passesToButtercup;
             value.WarpMovingHorizontal = horizontal;
-            value.WarpRenterOppositeSide = reenterOppositeSide;
+            value.WarpReenterOppositeSide = reenterOppositeSide;
             return value;
         }
 
@@ -291,7 +291,7 @@ namespace DorriNix
             value.Warps = true;
             value.WarpOffset = warpOffset;
             value.WarpMovingHorizontal = horizontal;
-            value.WarpRenterOppositeSide = reenterOppositeSide;
+            value.WarpReenterOppositeSide = reenterOppositeSide;
             return value;
         }
 

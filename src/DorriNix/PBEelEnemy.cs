@@ -37,7 +37,7 @@ namespace DorriNix
 		/// Number of warps back onto the screen; SetIdle sets it to int.MaxValue so the warp limit
 		/// check fails and the eel swims off.
 		/// </summary>
-		private int RenterCount;
+		private int ReenterCount;
 		private float RotateToTimer;
 		private bool DidSetPostButtercupSpeed;
 
@@ -57,8 +57,8 @@ namespace DorriNix
 		private bool Lurks { get; set; }
 		private bool Pops { get; set; }
 		private PBEelEnemyState State { get; set; }
-		private Vector3 RenterSpawnPoint { get; set; }
-		private Vector3 RenterRotation { get; set; }
+		private Vector3 ReenterSpawnPoint { get; set; }
+		private Vector3 ReenterRotation { get; set; }
 		private float RotateTowardsButtercupTime { get; set; }
 		private float RotateTowardsButtercupAcceleration { get; set; }
 		private float RotateTowardsButtercupDelay { get; set; }
@@ -92,15 +92,15 @@ namespace DorriNix
 				HitPoints = Settings.HitPointsOverride; 
 			}
 			gameObject.SetActive(true, GBActiveScopeFlags.Progeny);
-			RenterCount = 0;
-			RenterSpawnPoint = transform.position;
+			ReenterCount = 0;
+			ReenterSpawnPoint = transform.position;
 			// Rotate is relative to the current rotation. The random sign mirrors the configured
 			// angle, and the result is saved so warps can reuse it.
 			transform.Rotate(new UnityEngine.Vector3(0, 0, Settings.InitialRotation.RandomNegate()));
-			RenterRotation = transform.rotation.eulerAngles;
+			ReenterRotation = transform.rotation.eulerAngles;
 			// Recorded once at spawn; PassedByButtercup compares the current direction against it
 			// to tell when the eel has crossed her.
-			InitialDirToButtercup = Buttercup.transform.position - RenterSpawnPoint;
+			InitialDirToButtercup = Buttercup.transform.position - ReenterSpawnPoint;
 			RotateTowardsButtercupTime = Settings.RotateTowardsButtercupSpeed.Random();
 			RotateTowardsButtercupAcceleration = Settings.RotateTowardButtercupAcceleration.Random();
 			RotateTowardsButtercupDelay = Settings.RotateTowardsButtercupDelay.Random();
@@ -163,7 +163,7 @@ namespace DorriNix
 				}
 				// Any value of 5 or more would stop warping; int.MaxValue makes sure this eel
 				// leaves instead of re-entering.
-				RenterCount = int.MaxValue;
+				ReenterCount = int.MaxValue;
 				SwitchSpawnLogic(KeepSwimmingAction);
 			}
 		}
@@ -458,7 +458,7 @@ namespace DorriNix
 				if (IsSwimmingOutToSea())
 				{
 					// Up to 5 re-entries; after that, or without warping, the eel is removed.
-					if (Settings.Warps && RenterCount < 5)
+					if (Settings.Warps && ReenterCount < 5)
 					{
 						var shift = Vector3.forward;
 						if (Settings.WarpMovingHorizontal)
@@ -474,9 +474,9 @@ namespace DorriNix
 							// The shift moves toward her along the axis she was first seen on, so
 							// each pass comes in closer.
 							shift += Vector3.up * WarpShift.Value * Math.Sign(InitialDirToButtercup.y);
-							if (Settings.WarpRenterOppositeSide)
+							if (Settings.WarpReenterOppositeSide)
 							{
-								RenterSpawnPoint = new Vector3(-RenterSpawnPoint.x, RenterSpawnPoint.y, RenterSpawnPoint.z);
+								ReenterSpawnPoint = new Vector3(-ReenterSpawnPoint.x, ReenterSpawnPoint.y, ReenterSpawnPoint.z);
 								// The eel is mirrored to the opposite side and turned around so it
 								// swims back across.
 								transform.Rotate(new Vector3(0, 0, 180));
@@ -490,16 +490,16 @@ namespace DorriNix
 								WarpShift = toButtercup / (Settings.PassesToButtercup - 1);
 							}
 							shift += Vector3.right * WarpShift.Value * Math.Sign(InitialDirToButtercup.x);
-							if (Settings.WarpRenterOppositeSide)
+							if (Settings.WarpReenterOppositeSide)
 							{
-								RenterSpawnPoint = new Vector3(RenterSpawnPoint.x, -RenterSpawnPoint.y, RenterSpawnPoint.z);
+								ReenterSpawnPoint = new Vector3(ReenterSpawnPoint.x, -ReenterSpawnPoint.y, ReenterSpawnPoint.z);
 								transform.Rotate(new Vector3(0, 0, 180));
 							}
 						}
-						RenterCount++;
-						transform.position = (RenterSpawnPoint + shift);
+						ReenterCount++;
+						transform.position = (ReenterSpawnPoint + shift);
 						// The new position becomes the base for the next warp, so shifts add up.
-						RenterSpawnPoint = transform.position;
+						ReenterSpawnPoint = transform.position;
 					}
 					else {
 						DeactivateSpawn();

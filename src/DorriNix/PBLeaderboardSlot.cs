@@ -169,7 +169,7 @@ public class PBLeaderboardSlot : MonoBehaviour
             Rect finalSpriteRect = new Rect(0f, 0f, score.Player.Photo.width, score.Player.Photo.height);
             // Maps the photo's width onto the frame width, e.g. a 128 px photo in a frame 2 units
             // wide gives 64 pixels per unit.
-            float pixelsPerUnit = (float)(score.Player.Photo.width) / bounds.size.x;
+            float pixelsPerUnit = score.Player.Photo.width / bounds.size.x;
 
             Picture.SetRenderSprite(
                 Sprite.Create(score.Player.Photo, finalSpriteRect, new Vector2(0.5f, 0.5f), pixelsPerUnit));

@@ -32,12 +32,12 @@ public class PBSlideshow
 
         // Slides come in one after another from alternating sides, 350 units off; each waits for
         // the one before it.
-        GBTween tween1 = new GBTween(slide1, cfg, (Vector3)new Vector3(-350f, 0f, 0f));
+        GBTween tween1 = new GBTween(slide1, cfg, new Vector3(-350f, 0f, 0f));
         // Skipping one frame lets the layout settle before the first tween reads positions.
         tween1.Settings.skipFrames = 1;
-        GBTween tween2 = new GBTween(slide2, cfg, (Vector3)new Vector3(350f, 0f, 0f));
+        GBTween tween2 = new GBTween(slide2, cfg, new Vector3(350f, 0f, 0f));
         tween2.WaitFor = tween1;
-        GBTween tween3 = new GBTween(slide3, cfg, (Vector3)new Vector3(-350f, 0f, 0f));
+        GBTween tween3 = new GBTween(slide3, cfg, new Vector3(-350f, 0f, 0f));
         tween3.WaitFor = tween2;
 
         // The fader starts only after the third slide has landed plus a further one second delay.

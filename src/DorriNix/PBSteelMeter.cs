@@ -47,10 +47,10 @@ namespace DorriNix
             // Step width is spread evenly across each track. Example: a track 250 units long gives
             // 2 units per step.
             float dist = FrontEnd.transform.position.x - FrontStart.transform.position.x;
-            frontStepWidth = dist / (float)TOTAL_FRONT_STEPS;
+            frontStepWidth = dist / TOTAL_FRONT_STEPS;
 
             dist = BackEnd.transform.position.x - BackStart.transform.position.x;
-            backStepWidth = dist / (float)TOTAL_BACK_STEPS;
+            backStepWidth = dist / TOTAL_BACK_STEPS;
 
             FrontStart.SetActive(false);
             FrontEnd.SetActive(false);
