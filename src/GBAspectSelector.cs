@@ -36,8 +36,7 @@ public class GBAspectSelector : GBMonoBehaviour {
 	public float ScreenHeightUnits { get; private set; }
 	
 	public Bounds GetScreenBounds() {
-		Bounds screenBounds = new Bounds(Vector3.zero, new Vector3(ScreenWidthUnits, ScreenHeightUnits, 0));
-		return screenBounds;
+		return new Bounds(Vector3.zero, new Vector3(ScreenWidthUnits, ScreenHeightUnits, 0));
 	}
 	
 	public Rentavel.GBInsets GetScreenInsets() {
@@ -78,9 +77,7 @@ public class GBAspectSelector : GBMonoBehaviour {
 	//--------------------------------------
 	
 	public static bool EditorSceneContainsAspectSelector() {
-		bool doesContain = false;
-		
-		return doesContain;
+		return false;
 	}
 	
 	//--------------------------------------

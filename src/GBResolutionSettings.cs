@@ -70,15 +70,15 @@ public class GBResolutionSettings
 		int relativeIndex = ordinal - 1;
 		
 		int preferred = GetPreferredIndex();
-		int puasedIndex = preferred - relativeIndex;
+		int candidateIndex = preferred - relativeIndex;
 		
-		if( puasedIndex >= 0 ) {
-			return puasedIndex;
+		if( candidateIndex >= 0 ) {
+			return candidateIndex;
 			
 		} else {
 			
 			// Fall back to available scale
-			return preferred - puasedIndex;
+			return preferred - candidateIndex;
 		}
 	}
 	
@@ -255,8 +255,6 @@ public class GBResolutionSettings
 
 	public static GBResolutionSettings CreateDefaultInstance()
 	{
-		var asset = new GBResolutionSettings();
-		
-		return asset;
+		return new GBResolutionSettings();
 	}
 }

@@ -50,8 +50,7 @@ public static class ScreenPlacementExtension {
 	private static void DoScreenPlacement(this Transform target, ScreenPosition position, Vector2 pixelsFromEdge, Camera renderingCamera) {
 		Vector3 location = Vector3.zero;
 				
-		float distanceFromCameraPlane = 0f;
-		distanceFromCameraPlane = -renderingCamera.transform.position.z + target.position.z;
+		float distanceFromCameraPlane = -renderingCamera.transform.position.z + target.position.z;
 		
 		
 		// x is subtracted at right anchors and added elsewhere; y is subtracted at upper and
