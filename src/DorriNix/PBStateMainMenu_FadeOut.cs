@@ -45,7 +45,7 @@ namespace DorriNix {
 				// Scene names are 1-based, e.g. index 0 loads "Game1"; only 1 to 4 are valid.
 				int gameIndex = PBSaveData.Instance.Globals.ActiveGameIndex.Value + 1;
 
-				if(gameIndex >= 1 && gameIndex <= 4)
+				if(gameIndex >= 1 && gameIndex <= PBSaveData.PLAYABLE_GAMES_COUNT)
 				{
 					Application.LoadLevel("Game" + gameIndex);
 					// Stops the menu state machine once the level load starts and returns null so

@@ -150,7 +150,7 @@ namespace DorriNix {
 					PBSaveData.Instance.GetCurrentGame().PlayCount.Value +1);
 
 				// Only games 1 to 4 exist; other indexes log a warning and stay on this page.
-				if(gameIndex >= 1 && gameIndex <= 4)
+				if(gameIndex >= 1 && gameIndex <= PBSaveData.PLAYABLE_GAMES_COUNT)
 				{
 					return PBStateMainMenu_FadeOut.NAME;
 				} else {

@@ -22,8 +22,8 @@ namespace DorriNix
 		private const string HUGGED_TRIGGER = "Hugged";
 		private const string BOTH_ARMS_UP_TRIGGER = "Both Arms Up";
 		private const string START_STRUGGLE_TRIGGER = "Start Struggle";
-		private const string END_STRUGGLE_TRIGGLER = "End Struggle";
-		private const string END_STRUGGLE_ROUND_OVER_TRIGGLER = "End Struggle (Round Over)";
+		private const string END_STRUGGLE_TRIGGER = "End Struggle";
+		private const string END_STRUGGLE_ROUND_OVER_TRIGGER = "End Struggle (Round Over)";
 		// Animation Names
 		private const string IDLE_ANIM_NAME = "Fezzik Idle";
 		private const string PUNCH_START_ANIM_NAME = "Fezzik Raise Fist";
@@ -242,12 +242,12 @@ namespace DorriNix
 		
 		public void PlayEndStruggle() {
 			NormalH();
-			StartAnim(END_STRUGGLE_TRIGGLER);
+			StartAnim(END_STRUGGLE_TRIGGER);
 		}
 		
 		public void PlayEndStruggleRoundOver() {
 			NormalH();
-			StartAnim(END_STRUGGLE_ROUND_OVER_TRIGGLER);
+			StartAnim(END_STRUGGLE_ROUND_OVER_TRIGGER);
 		}
 		
 		private void StartAnim(string trigger) {
