@@ -92,7 +92,7 @@ namespace DorriNix
 		private PBSteelSwordWave CreateSweep(int count, GBRange launchDelay, GBSpawnPointPool points)
 		{
 			points.ResetPool();
-			GBStepGenerator speed = new GBStepGenerator(SWEEP_SPEED_LOW, SWEEP_SPEED_HIGH, Mathf.Max(1, count / 2), GBStepType.BOUNCE);
+			GBStepGenerator speed = new GBStepGenerator(SWEEP_SPEED_LOW, SWEEP_SPEED_HIGH, Mathf.Max(1, count / 2), GBStepType.PING_PONG);
 			return new PBSteelSwordWave(SwordTypes(), GBTimedCountWave.UNLIMITED_TIME, count, launchDelay,
 				speed, START_ANGLE, ROTATION_SPEED, points, Controller);
 		}

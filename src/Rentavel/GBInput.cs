@@ -78,17 +78,17 @@ namespace Rentavel
 			}
 
 			// Only A, B and C are mapped, to Fire1 to Fire3; other GBInputTypes always read false.
-			if( Input.GetButtonDown( FIRE_1 ) )    { ButtonPressed[ (int) GBInputTypes.A ] = true; }
-			if( Input.GetButtonDown( FIRE_2 ) )    { ButtonPressed[ (int) GBInputTypes.B ] = true; }
-			if( Input.GetButtonDown( FIRE_3 ) )    { ButtonPressed[ (int) GBInputTypes.C ] = true; }
+			if( Input.GetButtonDown( FIRE_1 ) )    { ButtonPressed[ (int) GBInputTypes.Fire1 ] = true; }
+			if( Input.GetButtonDown( FIRE_2 ) )    { ButtonPressed[ (int) GBInputTypes.Fire2 ] = true; }
+			if( Input.GetButtonDown( FIRE_3 ) )    { ButtonPressed[ (int) GBInputTypes.Fire3 ] = true; }
 			
-			if( Input.GetButton( FIRE_1 ) )    { ButtonHeldDown[ (int) GBInputTypes.A ] = true; }
-			if( Input.GetButton( FIRE_2 ) )    { ButtonHeldDown[ (int) GBInputTypes.B ] = true; }
-			if( Input.GetButton( FIRE_3 ) )    { ButtonHeldDown[ (int) GBInputTypes.C ] = true; }
+			if( Input.GetButton( FIRE_1 ) )    { ButtonHeldDown[ (int) GBInputTypes.Fire1 ] = true; }
+			if( Input.GetButton( FIRE_2 ) )    { ButtonHeldDown[ (int) GBInputTypes.Fire2 ] = true; }
+			if( Input.GetButton( FIRE_3 ) )    { ButtonHeldDown[ (int) GBInputTypes.Fire3 ] = true; }
 			
-			if( Input.GetButtonUp( FIRE_1 ) )    { ButtonReleased[ (int) GBInputTypes.A ] = true; }
-			if( Input.GetButtonUp( FIRE_2 ) )    { ButtonReleased[ (int) GBInputTypes.B ] = true; }
-			if( Input.GetButtonUp( FIRE_3 ) )    { ButtonReleased[ (int) GBInputTypes.C ] = true; }
+			if( Input.GetButtonUp( FIRE_1 ) )    { ButtonReleased[ (int) GBInputTypes.Fire1 ] = true; }
+			if( Input.GetButtonUp( FIRE_2 ) )    { ButtonReleased[ (int) GBInputTypes.Fire2 ] = true; }
+			if( Input.GetButtonUp( FIRE_3 ) )    { ButtonReleased[ (int) GBInputTypes.Fire3 ] = true; }
 		}		
 
 		public string SingletonName() { return "_GBInput"; }

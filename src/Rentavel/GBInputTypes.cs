@@ -10,7 +10,6 @@ namespace Rentavel
 	/// Fire1 is 0 and Fire3 is 2; ToString yields the member name, for example "Fire2".
 	/// </summary>
 	public enum GBInputTypes {
-		Fire1, Fire2, Fire3,
-		A = Fire1, B = Fire2, C = Fire3
+		Fire1, Fire2, Fire3
 	};
 }

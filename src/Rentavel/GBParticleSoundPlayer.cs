@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Rentavel {
 /// <summary>
-/// Plays a random clip whenever the particle count rises (OnSpawn) or falls (otherwise), once per
+/// Plays a random clip whenever the particle count rises (Birth) or falls (otherwise), once per
 /// particle changed since the last frame.
 /// </summary>
 public class GBParticleSoundPlayer : GBMonoBehaviour
@@ -21,7 +21,7 @@ public class GBParticleSoundPlayer : GBMonoBehaviour
 		
 		int count = particleSystem.particleCount;
 		// Negative or zero means no matching change this frame, so nothing plays.
-		int diff = Type==GBParticleSoundPlayerType.OnSpawn ? (count-particleCount) : (particleCount-count);
+		int diff = Type==GBParticleSoundPlayerType.Birth ? (count-particleCount) : (particleCount-count);
 		// At most MaxPerUpdate sounds a frame.
 		diff = Mathf.Min( diff, MaxPerUpdate );
 		

@@ -11,8 +11,7 @@ namespace Rentavel
 	/// Birth is 0 and Death is 1, numbered by position.
 	/// </summary>
 	public enum GBParticleSoundPlayerType {
-		Birth, Death,
-		OnSpawn = Birth
+		Birth, Death
 	}
 }
 #endregion

@@ -76,7 +76,7 @@ namespace Rentavel
 				}
 				break;
 
-				case GBStepType.BOUNCE:
+				case GBStepType.PING_PONG:
 				{
 					if( Clamp() )
 					{

@@ -17,8 +17,7 @@ namespace Rentavel {
 		/// </summary>
 		CLAMP,
 		WRAP,
-		PING_PONG,
-		BOUNCE = PING_PONG
+		PING_PONG
 	}
 }
 #endregion

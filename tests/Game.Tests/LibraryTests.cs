@@ -299,7 +299,7 @@ namespace Game.Tests
 			Host.SetMouse(320f, 480f, true);
 			Host.Frame(Step);
 			Assert.True(input.GetButtonDown(GBInputTypes.Fire1, false));
-			Assert.True(input.GetButtonDown(GBInputTypes.A));
+			Assert.True(input.GetButtonDown(GBInputTypes.Fire1));
 			Assert.False(input.GetButtonDown(GBInputTypes.Fire1));
 			Run(0.5f);
 			Assert.True(button.IsDown());
