@@ -115,18 +115,15 @@ namespace Rentavel {
 		/// whole grid.
 		/// </summary>
 		void SetNextGridIndex () {
-			int tmp;
 			if (Reverse) {
-				tmp = --NextColIdx;
-				if (tmp < 0) {
+				if (--NextColIdx < 0) {
 					NextColIdx = Cols - 1;
 					if (--NextRowIdx < 0) {
 						NextRowIdx = Rows - 1;
 					}
 				}
 			} else {
-				tmp = ++NextColIdx;
-				if (tmp >= Cols) {
+				if (++NextColIdx >= Cols) {
 					NextColIdx = 0;
 					if (++NextRowIdx >= Rows) {
 						NextRowIdx = 0;
