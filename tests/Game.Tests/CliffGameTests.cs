@@ -44,8 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void AHitTakesTheHeartAndEndsTheGame()
 		{
-			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
-			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			NoMiraclePills();
 			StartPlaying();
 			RunUntil(() => PBMetaGameLogic.Instance.Hearts == 0, 60f, "a hit");
 			Assert.True(Game.Westly.AnimatingHit);

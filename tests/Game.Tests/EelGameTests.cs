@@ -48,8 +48,7 @@ namespace Game.Tests
 		[Fact]
 		public void EelsBiteUntilTheGameIsOver()
 		{
-			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
-			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			NoMiraclePills();
 			StartPlaying();
 
 			RunUntil(() => !Game.Buttercup.Alive, 30f, "a bite");

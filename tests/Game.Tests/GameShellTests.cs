@@ -103,8 +103,7 @@ namespace Game.Tests
 		[Fact]
 		public void WithNoPillsAndTheOfferTurnedOffTheGameEndsAtOnce()
 		{
-			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
-			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
+			NoMiraclePills();
 			StartPlaying();
 			RunUntil(() => Game.Machine.ActiveStateName() == PBGameState_GameOver.NAME, 15f, "game over");
 			Assert.False(Gui.MiracleDialog.gameObject.activeInHierarchy);

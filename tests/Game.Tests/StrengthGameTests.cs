@@ -76,8 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnUndodgedPunchEndsTheGame()
 		{
-			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
-			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+			NoMiraclePills();
 			StartPlaying();
 			RunUntil(() => PBMetaGameLogic.Instance.GameOver, 20f, "a punch");
 			Assert.Equal(0, PBMetaGameLogic.Instance.Hearts);

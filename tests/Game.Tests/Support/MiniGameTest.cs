@@ -43,6 +43,13 @@ namespace Game.Tests
 			Host.Frame(Step);
 		}
 
+		/// <summary>Spends the free pills and turns the pill offer off, so losing the last heart ends the game.</summary>
+		protected static void NoMiraclePills()
+		{
+			PBSaveData.Instance.Globals.ShowMiraclePill.Value = false;
+			for (int i = 0; i < PBSaveData.FREE_PILL_COUNT; i++) PBSaveData.Instance.Globals.UseMiraclePill();
+		}
+
 		/// <summary>Loads the game with help off and skips the slideshow with a tap; the game then starts.</summary>
 		protected void SkipSlideshow()
 		{
